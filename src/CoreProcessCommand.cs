@@ -1,0 +1,53 @@
+using Android.Content;
+using System.Xml.Serialization;
+using Android.Widget;
+using Android.Util;
+using Android.Views;
+
+
+namespace wlandroidui
+{
+	//================================================================================
+
+	/// <summary>
+	/// 
+	/// Command sent to the core process
+	/// 
+	/// </summary>
+	//================================================================================
+
+	internal class CoreProcessCommand
+	{
+		#region Constructor
+
+		private Android.App.Activity m_activity;
+
+		public CoreProcessCommand(Android.App.Activity activity)
+		{
+			m_activity = activity;
+		}
+
+		public void Send()
+		{
+			string str = "<Event Id=\"{0}\" Tag=\"2\" Channel=\"{1}\" UserId=\"{2}\" Password=\"{3}\"/>";
+
+			//Send the command to core process
+			string outputText = string.Format (str, EventID, Channel, UserID, Password);
+
+			Intent intent = new Intent("com.garnebex.logbook.CoreprocessorService");
+			intent.PutExtra("extra", outputText);
+			m_activity.StartService(intent);
+		}
+
+		#endregion
+
+		#region Properties
+
+		public int EventID{get;set;}
+		public int Channel{get;set;}
+		public string UserID{get;set;}
+		public string Password{get;set;}
+
+		#endregion
+	}
+}

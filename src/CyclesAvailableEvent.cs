@@ -1,0 +1,33 @@
+using System;
+using System.Xml.Serialization;
+
+namespace wlandroidui
+{
+    [Serializable()]
+    [XmlRoot("Event")]
+    public class CyclesAvailableEvent
+    {
+        [XmlAttribute("Id")]
+        public int Id { get; set; }
+
+        [XmlAttribute("Tag")]
+        public int Tag { get; set; }
+
+        [XmlAttribute("Response")]
+        public string Response { get; set; }
+
+        [XmlElement("Cycle")]
+        public Cycle[] Cycle { get; set; }
+
+
+    }
+    public class Cycle
+    {
+        [XmlAttribute("Id")]
+        public string Id { get; set; }
+        [XmlAttribute("Desc")]
+        public string Desc { get; set; }
+
+
+    }
+}
