@@ -16,6 +16,7 @@ using System.Linq;
 
 namespace wlandroidui
 {
+	[Application]
 	public class GarnebexApplication : Application
 	{
 		/// <summary>

@@ -476,7 +476,7 @@ namespace wlandroidui
                     }
                 case Resource.Id.action_logbook_remark:
                     {
-                        Intent intent = new Intent(this, typeof(RemarkActivity));
+                        Intent intent = new Intent(this, typeof(NoteActivity));
                         intent.PutExtra("garnebex.userId", m_userID);
                         intent.PutExtra("garnebex.password", m_password);
                         intent.PutExtra("garnebex.channel", m_channel);

@@ -110,11 +110,11 @@ namespace wlandroidui
 
 			LogReceiver receiver = new LogReceiver ();
 			IntentFilter filter = new IntentFilter ();
-			filter.AddAction ("GARNEBEX_LOG_AVAILABLEHOURS");
-			filter.AddAction ("GARNEBEX_LOG_USERINFO");
-			filter.AddAction ("GARNEBEX_LOG_TRIPINFO");
-			filter.AddAction ("GARNEBEX_LOG_ALLLOG");
-			filter.AddAction ("GARNEBEX_LOG_ALLEQUIPMENTS");
+			filter.AddAction ("GARNEBEX_GRID_AVAILABLEHOURS");
+			filter.AddAction ("GARNEBEX_USERINFO_USERINFO");
+			filter.AddAction ("GARNEBEX_TRIPINFO");
+			filter.AddAction ("GARNEBEX_GRID_ALLLOG");
+			filter.AddAction ("GARNEBEX_EDITTRIP_ALLEQUIPMENTS");
 			this.RegisterReceiver (receiver, filter);
 
 			var cmd = new CoreProcessCommand (this) { Channel = m_channel, UserID = m_userID, Password = m_password, EventID=207 };
@@ -191,6 +191,8 @@ namespace wlandroidui
 
 		void SelectItem (int position)
 		{
+			_drawerList.SetItemChecked (position, true);
+			_drawer.CloseDrawer (_drawerList);
 		}
 
 		protected override void OnPostCreate (Bundle savedInstanceState)
@@ -306,9 +308,9 @@ namespace wlandroidui
 		{
 			public override void OnReceive (Context context, Intent intent)
 			{
-				if (intent.Action == "GARNEBEX_LOG_ALLLOG") {
+				if (intent.Action == "GARNEBEX_GRID_ALLLOG") {
 					string allLogBookEventStr = intent
-						.GetStringExtra ("garnebex.log_alllogs");
+						.GetStringExtra ("garnebex.grid_alllogs");
 					XmlSerializer serializer = new XmlSerializer (typeof(LogEvent));
 					LogEvent eventStatusChange = (LogEvent)serializer.Deserialize (new StringReader (allLogBookEventStr));
 
@@ -332,7 +334,7 @@ namespace wlandroidui
 						radioGroup.Check(Resource.Id.sleepingBtn);
 					}
 
-				} else if (intent.Action == "GARNEBEX_LOG_AVAILABLEHOURS") {
+				} else if (intent.Action == "GARNEBEX_GRID_AVAILABLEHOURS") {
 					string stringExtra = intent
 				.GetStringExtra ("garnebex.hoursAvailableEvent");
 					XmlSerializer serializer2 = new XmlSerializer (typeof(HoursAvailableEvent));
@@ -345,11 +347,11 @@ namespace wlandroidui
 					hoursAvailableTextView.Text = eventStatusChange2.Summary.Driving.Available;
 
 					((GarnebexApplication)(((LogActivity)context).Application)).HoursAvailable = eventStatusChange2;
-				} else if (intent.Action == "GARNEBEX_LOG_USERINFO") {
+				} else if (intent.Action == "GARNEBEX_USERINFO_USERINFO") {
 					string format = "{0}";
 					
 					string allLogBookEventStr = intent
-						.GetStringExtra ("garnebex.log_userInfo");
+						.GetStringExtra ("garnebex.userInfo");
 					XmlSerializer serializer = new XmlSerializer (typeof(CurrentUserInfoEvent));
 					CurrentUserInfoEvent eventStatusChange = (CurrentUserInfoEvent)serializer.Deserialize (new StringReader (allLogBookEventStr));
 					((GarnebexApplication)(((LogActivity)context).Application)).UserInfo = eventStatusChange;
@@ -359,16 +361,16 @@ namespace wlandroidui
 					((LogActivity)context).m_address = eventStatusChange.Address;
 					((LogActivity)context).Title = string.Format (format, eventStatusChange.Name);
 					((LogActivity)context)._title = ((LogActivity)context)._drawerTitle = ((LogActivity)context).Title;
-				} else if (intent.Action == "GARNEBEX_LOG_ALLEQUIPMENTS") {
+				} else if (intent.Action == "GARNEBEX_EDITTRIP_ALLEQUIPMENTS") {
 					string allLogBookEventStr = intent
-						.GetStringExtra ("garnebex.log_allequipments");
+						.GetStringExtra ("garnebex.edittrip_allequipments");
 					XmlSerializer serializer = new XmlSerializer (typeof(QueryEquipmentListEvent));
 					QueryEquipmentListEvent eventStatusChange = (QueryEquipmentListEvent)serializer.Deserialize (new StringReader (allLogBookEventStr));
 					((GarnebexApplication)(((LogActivity)context).Application)).AllEquipment = eventStatusChange;
 
 				}				
-				else if (intent.Action == "GARNEBEX_LOG_TRIPINFO") {
-					string stringResult = intent.GetStringExtra ("garnebex.log_tripinfo");
+				else if (intent.Action == "GARNEBEX_TRIPINFO") {
+					string stringResult = intent.GetStringExtra ("garnebex.tripinfo");
 					XmlSerializer serializer = new XmlSerializer (typeof(Event));
 					Event @event = (Event)serializer.Deserialize (new StringReader (stringResult));
 						

@@ -47,6 +47,8 @@ namespace wlandroidui
 		{
 			
 			public const int WLSettingArray = 2131492864;
+			
+			public const int values = 2131492865;
 
 			static Array()
 			{
@@ -650,6 +652,24 @@ namespace wlandroidui
 			public const int wifi = 2130837625;
 			
 			public const int wifi_disabled = 2130837626;
+			
+			public const int cell_border = 2130837627;
+			
+			public const int drawer_shadow = 2130837628;
+			
+			public const int ic_drawer = 2130837629;
+			
+			public const int network3g = 2130837630;
+			
+			public const int network3goff = 2130837631;
+			
+			public const int row_selector = 2130837632;
+			
+			public const int satellite_active = 2130837633;
+			
+			public const int satellite_error = 2130837634;
+			
+			public const int table_bg = 2130837635;
 
 			static Drawable()
 			{
@@ -1263,6 +1283,188 @@ namespace wlandroidui
 			public const int yourdetails_back = 2131427607;
 			
 			public const int yourdetails_next = 2131427608;
+			
+			public const int Button_signedOff = 2131427628;
+			
+			public const int CategoryTableLayout = 2131427629;
+			
+			public const int HoursAvailable_table = 2131427630;
+			
+			public const int Login_btnCancel = 2131427631;
+			
+			public const int Login_btnLogin = 2131427632;
+			
+			public const int Login_password = 2131427633;
+			
+			public const int Login_userId = 2131427634;
+			
+			public const int Main_btnDetails = 2131427635;
+			
+			public const int Main_btnLogin = 2131427636;
+			
+			public const int Recap_DataTable = 2131427637;
+			
+			public const int ScrollViewTable = 2131427638;
+			
+			public const int TextView3 = 2131427639;
+			
+			public const int action_context_campaign_signin = 2131427640;
+			
+			public const int action_edit_trip = 2131427641;
+			
+			public const int action_logbook_DVIR = 2131427642;
+			
+			public const int action_logbook_about = 2131427643;
+			
+			public const int action_logbook_inspectionToken = 2131427644;
+			
+			public const int action_logbook_recap = 2131427645;
+			
+			public const int action_logbook_remark = 2131427646;
+			
+			public const int action_logbook_userInfo = 2131427647;
+			
+			public const int action_navigate_back = 2131427648;
+			
+			public const int action_save = 2131427649;
+			
+			public const int action_sig = 2131427650;
+			
+			public const int action_signo = 2131427651;
+			
+			public const int btn_Back = 2131427652;
+			
+			public const int btn_Forward = 2131427653;
+			
+			public const int coDrivers = 2131427654;
+			
+			public const int create = 2131427655;
+			
+			public const int driving = 2131427656;
+			
+			public const int drivingBtn = 2131427657;
+			
+			public const int dutyType = 2131427658;
+			
+			public const int dvir_equiplist = 2131427659;
+			
+			public const int dvir_odometer_num = 2131427660;
+			
+			public const int dvir_time_hours = 2131427661;
+			
+			public const int dvir_time_quarter = 2131427662;
+			
+			public const int editDVIRComment = 2131427663;
+			
+			public const int editDuty = 2131427664;
+			
+			public const int editTripInfo = 2131427665;
+			
+			public const int hoursavailable = 2131427666;
+			
+			public const int iv_dataflag = 2131427667;
+			
+			public const int iv_gpsflag = 2131427668;
+			
+			public const int logViewButton = 2131427669;
+			
+			public const int offDuty = 2131427670;
+			
+			public const int offDutyBtn = 2131427671;
+			
+			public const int onDuty = 2131427672;
+			
+			public const int onDutyBtn = 2131427673;
+			
+			public const int save = 2131427674;
+			
+			public const int signaturePad1 = 2131427675;
+			
+			public const int simpleGraphView = 2131427676;
+			
+			public const int sleeper = 2131427677;
+			
+			public const int sleepingBtn = 2131427678;
+			
+			public const int statusRadioGroup = 2131427679;
+			
+			public const int tableDVIR = 2131427680;
+			
+			public const int tableNote = 2131427681;
+			
+			public const int textTitle = 2131427682;
+			
+			public const int tl_jobsTable = 2131427683;
+			
+			public const int trailers = 2131427684;
+			
+			public const int tripRefId = 2131427685;
+			
+			public const int tv_Date = 2131427686;
+			
+			public const int tv_SignedTime = 2131427687;
+			
+			public const int tv_Token = 2131427688;
+			
+			public const int tv_branch = 2131427689;
+			
+			public const int tv_coDriver = 2131427690;
+			
+			public const int tv_cycle = 2131427691;
+			
+			public const int tv_date = 2131427692;
+			
+			public const int tv_equipment = 2131427693;
+			
+			public const int tv_homeTerminal = 2131427694;
+			
+			public const int tv_jobRef = 2131427695;
+			
+			public const int tv_timezone = 2131427696;
+			
+			public const int tv_token_inspection = 2131427697;
+			
+			public const int tv_touch_person = 2131427698;
+			
+			public const int tv_touch_total = 2131427699;
+			
+			public const int tv_userName = 2131427700;
+			
+			public const int txtToken = 2131427701;
+			
+			public const int txtTokenExpiry = 2131427702;
+			
+			public const int txtTokenInfo = 2131427703;
+			
+			public const int editDuty_state = 2131427704;
+			
+			public const int editDuty_odometer = 2131427705;
+			
+			public const int editDuty_city = 2131427706;
+			
+			public const int editDuty_stateProvince = 2131427707;
+			
+			public const int editDuty_note = 2131427708;
+			
+			public const int editDuty_stopAction = 2131427709;
+			
+			public const int editDuty_btnSave = 2131427710;
+			
+			public const int editTrip_jobRef = 2131427711;
+			
+			public const int editTrip_coDriver = 2131427712;
+			
+			public const int editTrip_equipments = 2131427713;
+			
+			public const int editTrip_btnSave = 2131427714;
+			
+			public const int signOff_pad = 2131427715;
+			
+			public const int signOff_btnSave = 2131427716;
+			
+			public const int signOff_btnClear = 2131427717;
+			
+			public const int about_version = 2131427718;
 
 			static Id()
 			{
@@ -1397,6 +1599,30 @@ namespace wlandroidui
 			public const int UserInformation = 2130903091;
 			
 			public const int YourDetails = 2130903092;
+			
+			public const int ActivityDVIR = 2130903093;
+			
+			public const int ActivityDVIRComment = 2130903094;
+			
+			public const int ActivityNote = 2130903095;
+			
+			public const int DVIR = 2130903096;
+			
+			public const int MainLogbook = 2130903097;
+			
+			public const int SignaturePadLayout = 2130903098;
+			
+			public const int UserInfo = 2130903099;
+			
+			public const int main = 2130903100;
+			
+			public const int tab_graph_content = 2130903101;
+			
+			public const int tab_remarks_content = 2130903102;
+			
+			public const int tab_token_content = 2130903103;
+			
+			public const int tab_tripinfo_content = 2130903104;
 
 			static Layout()
 			{
@@ -1432,6 +1658,18 @@ namespace wlandroidui
 			public const int save = 2131558409;
 			
 			public const int StartMenu = 2131558410;
+			
+			public const int ActionBarMenu_UserInfo = 2131558411;
+			
+			public const int DVIR = 2131558412;
+			
+			public const int DVIR_navig = 2131558413;
+			
+			public const int menu = 2131558414;
+			
+			public const int menu_create = 2131558415;
+			
+			public const int menu_save = 2131558416;
 
 			static Menu()
 			{
@@ -1515,6 +1753,14 @@ namespace wlandroidui
 			public const int sign_up = 2131034134;
 			
 			public const int sleeper = 2131034139;
+			
+			public const int s_driving = 2131034147;
+			
+			public const int s_offduty = 2131034148;
+			
+			public const int s_onduty = 2131034149;
+			
+			public const int s_sleeping = 2131034150;
 
 			static String()
 			{

@@ -1,0 +1,22 @@
+using System;
+using System.Xml.Serialization;
+
+namespace wlandroidui
+{
+    [Serializable()]
+    [XmlRoot("Event")]
+    public class EventResponse
+    {
+        [XmlAttribute("Id")]
+        public int Id { get; set; }
+
+        [XmlAttribute("Tag")]
+        public int Tag { get; set; }
+
+        [XmlAttribute("Response")]
+        public string Response { get; set; }
+
+        [XmlText]
+        public string Value { get; set; }
+    }
+}
