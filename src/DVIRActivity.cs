@@ -199,7 +199,7 @@ namespace wlandroidui
                 var inspectionsDate = inspections.Where(insItem => insItem.EquipmentId == eqiupId && DateTime.Parse(GetInspectionTimeStamp()) == DateTime.Parse(insItem.InsTime));
 
                 if (inspectionsDate.Count() > 0) {
-					isAllSigned = inspectionsDate.First().Signed == "true";
+					isAllSigned = string.Equals(inspectionsDate.First().Signed, "true", StringComparison.OrdinalIgnoreCase);
 					FindViewById<EditText>(Resource.Id.dvir_odometer_num).Enabled = !isAllSigned;
 
 					if (m_Menu != null) {

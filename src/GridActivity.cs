@@ -731,10 +731,10 @@ namespace wlandroidui
                         }
                         else
                         {
-                            Intent intent = new Intent(context, typeof(SignOffActivity));
-                            intent.PutExtra("garnebex.date", ((TextView)((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date)).Text);
-                            intent.PutExtra("garnebex.is_signed", ((GridActivity)context).isSigned);
-                            context.StartActivity(intent);
+                            Intent signOffIntent = new Intent(context, typeof(SignOffActivity));
+                            signOffIntent.PutExtra("garnebex.date", ((TextView)((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date)).Text);
+                            signOffIntent.PutExtra("garnebex.is_signed", ((GridActivity)context).isSigned);
+                            context.StartActivity(signOffIntent);
                         }
                     }
                     else
