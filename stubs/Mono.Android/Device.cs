@@ -189,8 +189,14 @@ namespace Android.Host
 				Type type = m_packages.Values.SelectMany (p => p.Assembly.GetTypes ()).FirstOrDefault (t => t.Name == args[0] && t.IsSubclassOf (typeof (Activity)))
 					?? throw new ArgumentException ($"no activity {args[0]}");
 				var intent = new Intent (null, type) { Flags = ActivityFlags.NewTask };
-				foreach (string kv in args.Skip (1))
-					intent.PutExtra (kv.Substring (0, Math.Max (0, kv.IndexOf ('='))), kv.Substring (kv.IndexOf ('=') + 1));
+				foreach (string kv in args.Skip (1)) {
+					// A whole number goes in as an int extra, as `am start --ei` puts it; the rest as strings.
+					string key = kv.Substring (0, Math.Max (0, kv.IndexOf ('='))), value = kv.Substring (kv.IndexOf ('=') + 1);
+					if (int.TryParse (value, out int number))
+						intent.PutExtra (key, number);
+					else
+						intent.PutExtra (key, value);
+				}
 				StartActivity (null, intent);
 				break;
 			case "wait":
