@@ -358,7 +358,7 @@ namespace wlandroidui
                                     {
                                         Intent editIntent = new Intent((context as UserInfoActivity), typeof(EditTripInfoActivity));
                                         string[] jobArray = new string[1];
-                                        jobArray[0] = jobRefs.Split(new char[] { ';' })[row.Id];
+                                        jobArray[0] = allTrips.Jobs[row.Id].RefId;
                                         editIntent.PutExtra("garnebex.jobRef", jobArray[0]);
                                         editIntent.PutExtra("garnebex.coDriver", allTrips.Jobs[row.Id].CoDriver);
                                         editIntent.PutStringArrayListExtra("garnebex.equipments", equipIDList);
