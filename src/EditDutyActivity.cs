@@ -78,7 +78,7 @@ namespace wlandroidui
 			}
 
 			if (app.AllStopAtions == null) {
-				SendEvent (EventHeader (106) + "</Event>");
+				new CoreProcessCommand (this) { Channel = app.Channel, UserID = app.UserID, Password = app.Password, EventID = (int)ActivityID.REQ_GRID_EDITSTATE_ALLSTOPS }.Send ();
 			} else {
 				FillStopActions ();
 			}

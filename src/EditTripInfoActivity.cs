@@ -47,7 +47,7 @@ namespace wlandroidui
 
 			GarnebexApplication app = (GarnebexApplication)Application;
 			if (app.AllEquipment == null || app.AllEquipment.Equipment == null) {
-				SendEvent (String.Format ("<Event Id=\"104\" Tag=\"2\" Channel=\"{0}\" UserId=\"{1}\" Password=\"{2}\"/>", app.Channel, app.UserID, app.Password));
+				new CoreProcessCommand (this) { Channel = app.Channel, UserID = app.UserID, Password = app.Password, EventID = (int)ActivityID.REQ_GRID_EDITTRIP_ALLEQUIPMENTS }.Send ();
 			} else {
 				FillEquipments ();
 			}
