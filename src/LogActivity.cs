@@ -210,6 +210,12 @@ namespace wlandroidui
 			_drawerToggle.OnConfigurationChanged (newConfig);
 		}
 
+		public override bool OnCreateOptionsMenu (IMenu menu)
+		{
+			MenuInflater.Inflate (Resource.Menu.LogMenu, menu);
+			return base.OnCreateOptionsMenu (menu);
+		}
+
 		public override bool OnOptionsItemSelected (IMenuItem item)
 		{
 			switch (item.ItemId)

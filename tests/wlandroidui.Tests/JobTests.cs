@@ -377,7 +377,10 @@ namespace wlandroidui.Tests
 			Assert.IsType<UserInfoActivity> (d.Top);
 			Assert.Contains ("dialog: Warning: Are you sure to quit this application?", Run (d, "back", "back"));
 			d.Run ("dialog ok");
-			Assert.IsType<GridActivity> (d.Top);
+			GridActivity grid = Assert.IsType<GridActivity> (d.Top);
+			Run (d, $"start LogActivity garnebex.userId=driver1 garnebex.password=pass1 garnebex.channel={App (d).Channel}", "menu editDuty");
+			Assert.NotSame (grid, d.Top);
+			Assert.Equal ("driver1", Assert.IsType<GridActivity> (d.Top).Intent.GetStringExtra ("garnebex.userId"));
 		}
 
 		[Fact]
