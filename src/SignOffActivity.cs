@@ -136,6 +136,7 @@ namespace wlandroidui
 					XmlSerializer serializer = new XmlSerializer (typeof(EventResponse));
 					EventResponse eventResponse = (EventResponse)serializer.Deserialize (new StringReader (intent.GetStringExtra ("garnebex.grid_set_signature_response")));
 					if (eventResponse.Response == Common.m_strACK) {
+						((GarnebexApplication)((SignOffActivity)context).Application).MoveToNextLog = true;
 						((SignOffActivity)context).Finish ();
 					} else {
 						Toast.MakeText (context, eventResponse.Value, ToastLength.Long).Show ();

@@ -297,6 +297,8 @@ namespace wlandroidui.Tests
 			Assert.IsType<SignOffActivity> (d.Top);
 			Assert.Contains ("request 301", Run (d, "sign 1,2;3,4;5,6", "tap signOff_btnSave"));
 			Assert.IsType<GridActivity> (d.Top);
+			Assert.Equal (Today, Text (d, Resource.Id.tv_Date));
+			d.Run ("tap btn_Back");
 			Assert.StartsWith ("Signed at ", Text (d, Resource.Id.tv_SignedTime));
 			Assert.Equal ("View", Text (d, Resource.Id.Button_signedOff));
 			d.Run ("tap Button_signedOff");
@@ -306,6 +308,8 @@ namespace wlandroidui.Tests
 			Assert.Contains ("dialog: Warning: The last state of this day is not Off Duty. Continue to Sign Off? [OK] [Cancel]", d.Run ("tap Button_signedOff"));
 			d.Run ("dialog ok");
 			Assert.IsType<SignOffActivity> (d.Top);
+			Run (d, "sign 1,1;2,2", "tap signOff_btnSave");
+			Assert.Equal (Today, Text (d, Resource.Id.tv_Date));
 		}
 
 		[Fact]
@@ -317,7 +321,7 @@ namespace wlandroidui.Tests
 			Assert.Equal ("Sign all logs to get a token.", Text (d, Resource.Id.txtToken));
 
 			Run (d, "back", "tap btn_Back", "tap Button_signedOff", "sign 1,1;2,2", "tap signOff_btnSave",
-				"tap btn_Forward", "tap Button_signedOff", "sign 1,1;2,2", "tap signOff_btnSave");
+				"tap Button_signedOff", "sign 1,1;2,2", "tap signOff_btnSave");
 			Assert.Contains ("request 210", d.Run ("menu action_logbook_inspectionToken"));
 			Assert.Matches (@"^\d{6}$", Text (d, Resource.Id.txtToken));
 			Assert.StartsWith ("Expired on ", Text (d, Resource.Id.txtTokenExpiry));
