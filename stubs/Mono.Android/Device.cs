@@ -65,7 +65,6 @@ namespace Android.Host
 		public Location LastLocation { get; private set; }
 		public Action<string> Echo { get; set; }
 		public string Output { get { lock (m_lock) return m_output.ToString (); } }
-		public IReadOnlyList<string> Toasts { get { lock (m_lock) return m_toasts.ToList (); } }
 		public IReadOnlyList<Activity> Activities => m_stack.ToList ();
 		public Activity Top => m_stack.LastOrDefault ();
 		public Application GetApplication (string package) => m_packages[package].Application;

@@ -44,7 +44,6 @@ namespace Android.Util
 	{
 		public float Density => 1f;
 		public int WidthPixels => 1280;
-		public int HeightPixels => 800;
 	}
 
 	public static class Log

@@ -227,7 +227,6 @@ namespace Android.Widget
 			set { base.Adapter = value; m_position = value != null && value.Count > 0 ? 0 : -1; m_notified = -1; Notify (); }
 		}
 		public Java.Lang.Object SelectedItem => m_position >= 0 && m_position < (Adapter?.Count ?? 0) ? Adapter.GetItem (m_position) : null;
-		public int SelectedItemPosition => m_position;
 
 		public void SetSelection (int position)
 		{
