@@ -6,6 +6,7 @@ namespace Garnebex
 	public static class Common
 	{
 		public const string m_actCoreProcessorService = "com.garnebex.logbook.CoreprocessorService";
+		public const string m_pkgCoreProcessor = "com.Garnebex.hos.coreprocessor";
 		public const string m_actGarnebexDVIRList = "GARNEBEX_DVIR_LIST";
 		public const string m_actGarnebexEditTripAllEquipments = "GARNEBEX_EDITTRIP_ALLEQUIPMENTS";
 		public const string m_actGarnebexGridAllLog = "GARNEBEX_GRID_ALLLOG";

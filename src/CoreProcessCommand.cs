@@ -1,8 +1,10 @@
 using Android.Content;
 using System.Xml.Serialization;
+using System.Security;
 using Android.Widget;
 using Android.Util;
 using Android.Views;
+using Garnebex;
 
 
 namespace wlandroidui
@@ -32,9 +34,10 @@ namespace wlandroidui
 			string str = "<Event Id=\"{0}\" Tag=\"2\" Channel=\"{1}\" UserId=\"{2}\" Password=\"{3}\"/>";
 
 			//Send the command to core process
-			string outputText = string.Format (str, EventID, Channel, UserID, Password);
+			string outputText = string.Format (str, EventID, Channel, SecurityElement.Escape (UserID), SecurityElement.Escape (Password));
 
 			Intent intent = new Intent("com.garnebex.logbook.CoreprocessorService");
+			intent.SetPackage(Common.m_pkgCoreProcessor);
 			intent.PutExtra("extra", outputText);
 			m_activity.StartService(intent);
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security;
 
 using Android.App;
 using Android.Content;
@@ -9,6 +10,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Text.Method;
+using Garnebex;
 
 
 
@@ -135,7 +137,7 @@ namespace wlandroidui
 		{
 			base.OnResume ();
 
-			this.RegisterReceiver (m_dvirReceiver, m_intentFilter);
+			this.RegisterReceiver (m_dvirReceiver, m_intentFilter, ReceiverFlags.NotExported);
 			Refresh ();
 		}
 
@@ -383,9 +385,10 @@ namespace wlandroidui
                 //DVIR API 801
 
                  var methodString = "<Event Id=\"801\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\"></Event>";
-                 var command = string.Format(methodString, ((GarnebexApplication)Application).Channel, ((GarnebexApplication)Application).CurrentDate, ((GarnebexApplication)Application).UserID, ((GarnebexApplication)Application).Password);
+                 var command = string.Format(methodString, ((GarnebexApplication)Application).Channel, ((GarnebexApplication)Application).CurrentDate, SecurityElement.Escape(((GarnebexApplication)Application).UserID), SecurityElement.Escape(((GarnebexApplication)Application).Password));
 
                  var intent = new Intent("com.garnebex.logbook.CoreprocessorService");
+                 intent.SetPackage(Common.m_pkgCoreProcessor);
                  intent.PutExtra("extra", command);
                  StartService(intent);
             }
@@ -407,16 +410,18 @@ namespace wlandroidui
         {            
             if (((GarnebexApplication)Application).AllEquipment == null) {
                 string methodString = "<Event Id=\"104\" Tag=\"2\" Channel=\"{0}\" UserId=\"{1}\" Password=\"{2}\"/>";
-                methodString = string.Format (methodString, ((GarnebexApplication)Application).Channel, ((GarnebexApplication)Application).UserID, ((GarnebexApplication)Application).Password);
+                methodString = string.Format (methodString, ((GarnebexApplication)Application).Channel, SecurityElement.Escape (((GarnebexApplication)Application).UserID), SecurityElement.Escape (((GarnebexApplication)Application).Password));
 
                 var intent = new Intent ("com.garnebex.logbook.CoreprocessorService");
+                intent.SetPackage (Common.m_pkgCoreProcessor);
                 intent.PutExtra ("extra", methodString);
                 StartService (intent);
             } else {
                 string methodString = "<Event Id=\"600\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\"> <LogDate>{1}</LogDate></Event>";
-                var command = string.Format(methodString, ((GarnebexApplication)Application).Channel, ((GarnebexApplication)Application).CurrentDate, ((GarnebexApplication)Application).UserID, ((GarnebexApplication)Application).Password);
+                var command = string.Format(methodString, ((GarnebexApplication)Application).Channel, ((GarnebexApplication)Application).CurrentDate, SecurityElement.Escape(((GarnebexApplication)Application).UserID), SecurityElement.Escape(((GarnebexApplication)Application).Password));
 
                 var intent = new Intent ("com.garnebex.logbook.CoreprocessorService");
+                intent.SetPackage (Common.m_pkgCoreProcessor);
                 intent.PutExtra ("extra", command);
                 StartService (intent);
             }
@@ -459,6 +464,7 @@ namespace wlandroidui
 						var signedCommand = string.Format (strSignedDVIR, DateTime.Now.ToString ("yyyy/MM/dd HH:mm:ss"));
 
 						var intent = new Intent ("com.garnebex.logbook.CoreprocessorService");
+						intent.SetPackage (Common.m_pkgCoreProcessor);
 						intent.PutExtra ("extra", signedCommand);
 						StartService (intent);
 					}
@@ -467,6 +473,7 @@ namespace wlandroidui
 					((GarnebexApplication)Application).SignatureData = null;
 
 					var intent2 = new Intent ("com.garnebex.logbook.CoreprocessorService");
+					intent2.SetPackage (Common.m_pkgCoreProcessor);
 					intent2.PutExtra ("extra", m_command);
 					StartService (intent2);
 
@@ -630,9 +637,10 @@ namespace wlandroidui
 					if (queryEquipmentsEvent.Response == "ACK") {
 						((GarnebexApplication)((DVIRActivity)context).Application).AllEquipment = queryEquipmentsEvent;
 						string methodString = "<Event Id=\"600\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\"> <LogDate>{1}</LogDate></Event>";
-						var command = string.Format(methodString, ((GarnebexApplication)((DVIRActivity)context).Application).Channel, ((GarnebexApplication)((DVIRActivity)context).Application).CurrentDate, ((GarnebexApplication)((DVIRActivity)context).Application).UserID, ((GarnebexApplication)((DVIRActivity)context).Application).Password);
+						var command = string.Format(methodString, ((GarnebexApplication)((DVIRActivity)context).Application).Channel, ((GarnebexApplication)((DVIRActivity)context).Application).CurrentDate, SecurityElement.Escape(((GarnebexApplication)((DVIRActivity)context).Application).UserID), SecurityElement.Escape(((GarnebexApplication)((DVIRActivity)context).Application).Password));
 
 						var intent2 = new Intent ("com.garnebex.logbook.CoreprocessorService");
+						intent2.SetPackage (Common.m_pkgCoreProcessor);
 						intent2.PutExtra ("extra", command);
 						((DVIRActivity)context).StartService (intent2);
 					}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using System.IO;
+using System.Security;
 
 using Android.OS;
 using Android.App;
@@ -49,9 +50,10 @@ namespace wlandroidui
 				string strEvent = "<Event Id=\"104\" Tag=\"2\" Channel=\"{0}\" UserId=\"{1}\" Password=\"{2}\"/>"; 
 				strEvent = String.Format(strEvent, 
 					((GarnebexApplication)(this.Application)).Channel,
-					((GarnebexApplication)(this.Application)).UserID,
-					((GarnebexApplication)(this.Application)).Password);
+					SecurityElement.Escape(((GarnebexApplication)(this.Application)).UserID),
+					SecurityElement.Escape(((GarnebexApplication)(this.Application)).Password));
 				Android.Content.Intent serviceIntent = new Android.Content.Intent(Common.m_actCoreProcessorService);
+				serviceIntent.SetPackage(Common.m_pkgCoreProcessor);
 				serviceIntent.PutExtra (Common.m_keyCoreprocEvent, strEvent); 
 				this.StartService (serviceIntent); 	
 			}
@@ -92,15 +94,16 @@ namespace wlandroidui
 		{
 			base.OnResume();
 
-			this.RegisterReceiver (m_dvirListReceiver, m_intentFilter);
+			this.RegisterReceiver (m_dvirListReceiver, m_intentFilter, ReceiverFlags.NotExported);
 
 			String strEvent = "<Event Id=\"802\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\"> <InspectionDate>{1}</InspectionDate></Event>"; 
 			strEvent = String.Format(strEvent, 
 				((GarnebexApplication)(this.Application)).Channel,
 				((GarnebexApplication)(this.Application)).CurrentDate,
-				((GarnebexApplication)(this.Application)).UserID,
-				((GarnebexApplication)(this.Application)).Password);
+				SecurityElement.Escape(((GarnebexApplication)(this.Application)).UserID),
+				SecurityElement.Escape(((GarnebexApplication)(this.Application)).Password));
 			Android.Content.Intent serviceIntent = new Android.Content.Intent(Common.m_actCoreProcessorService);
+			serviceIntent.SetPackage(Common.m_pkgCoreProcessor);
 			serviceIntent.PutExtra (Common.m_keyCoreprocEvent, strEvent); 
 			this.StartService (serviceIntent); 	
 		}

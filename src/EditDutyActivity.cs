@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Serialization;
 using System.Xml.Linq;
 using System.IO;
@@ -74,7 +75,7 @@ namespace wlandroidui
 			}
 
 			if (Intent.GetBooleanExtra ("garnebex.hasGPSLocation", false)) {
-				SendEvent (EventHeader (401) + "<Latitude>" + Intent.GetDoubleExtra ("garnebex.currentLat", 0) + "</Latitude><Longitude>" + Intent.GetDoubleExtra ("garnebex.currentLong", 0) + "</Longitude></Event>");
+				SendEvent (EventHeader (401) + "<Latitude>" + Intent.GetDoubleExtra ("garnebex.currentLat", 0).ToString (CultureInfo.InvariantCulture) + "</Latitude><Longitude>" + Intent.GetDoubleExtra ("garnebex.currentLong", 0).ToString (CultureInfo.InvariantCulture) + "</Longitude></Event>");
 			}
 
 			if (app.AllStopAtions == null) {
@@ -105,12 +106,13 @@ namespace wlandroidui
 		protected override void OnResume ()
 		{
 			base.OnResume ();
-			this.RegisterReceiver (m_receiver, m_intentFilter);
+			this.RegisterReceiver (m_receiver, m_intentFilter, ReceiverFlags.NotExported);
 		}
 
 		void SendEvent (string strEvent)
 		{
 			Intent serviceIntent = new Intent (Common.m_actCoreProcessorService);
+			serviceIntent.SetPackage (Common.m_pkgCoreProcessor);
 			serviceIntent.PutExtra (Common.m_keyCoreprocEvent, strEvent);
 			this.StartService (serviceIntent);
 		}
@@ -144,7 +146,7 @@ namespace wlandroidui
 		string EventHeader (int id)
 		{
 			GarnebexApplication app = (GarnebexApplication)Application;
-			return String.Format ("<Event Id=\"{0}\" Tag=\"2\" Channel=\"{1}\" UserId=\"{2}\" Password=\"{3}\">", id, app.Channel, app.UserID, app.Password);
+			return String.Format ("<Event Id=\"{0}\" Tag=\"2\" Channel=\"{1}\" UserId=\"{2}\" Password=\"{3}\">", id, app.Channel, SecurityElement.Escape (app.UserID), SecurityElement.Escape (app.Password));
 		}
 
 		void SaveClick (object sender, EventArgs e)
@@ -159,8 +161,8 @@ namespace wlandroidui
 			string odometer = FindViewById<EditText> (Resource.Id.editDuty_odometer).Text;
 			string command = EventHeader (202) +
 				"<UserState>" + m_state + "</UserState>" +
-				"<TimeStamp>" + DateTime.Now.ToString ("yyyy/MM/dd HH:mm:ss") + "</TimeStamp>" +
-				"<Odometer>" + ((odometer == null || odometer.Trim () == "") ? 0 : Convert.ToDouble (odometer)) + "</Odometer>" +
+				"<TimeStamp>" + DateTime.Now.ToString ("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture) + "</TimeStamp>" +
+				"<Odometer>" + ((odometer == null || odometer.Trim () == "") ? 0 : Convert.ToDouble (odometer)).ToString (CultureInfo.InvariantCulture) + "</Odometer>" +
 				"<Location><City>" + SecurityElement.Escape (FindViewById<EditText> (Resource.Id.editDuty_city).Text ?? "") + "</City>" +
 				"<State>" + SecurityElement.Escape (FindViewById<EditText> (Resource.Id.editDuty_stateProvince).Text ?? "") + "</State></Location>" +
 				"<Note>" + note + "</Note>" +

@@ -74,12 +74,13 @@ namespace wlandroidui
 		protected override void OnResume ()
 		{
 			base.OnResume ();
-			this.RegisterReceiver (m_receiver, m_intentFilter);
+			this.RegisterReceiver (m_receiver, m_intentFilter, ReceiverFlags.NotExported);
 		}
 
 		void SendEvent (string strEvent)
 		{
 			Intent serviceIntent = new Intent (Common.m_actCoreProcessorService);
+			serviceIntent.SetPackage (Common.m_pkgCoreProcessor);
 			serviceIntent.PutExtra (Common.m_keyCoreprocEvent, strEvent);
 			this.StartService (serviceIntent);
 		}
@@ -101,7 +102,7 @@ namespace wlandroidui
 		void SaveClick (object sender, EventArgs e)
 		{
 			GarnebexApplication app = (GarnebexApplication)Application;
-			string strEvent = String.Format ("<Event Id=\"105\" Tag=\"2\" Channel=\"{0}\" UserId=\"{1}\" Password=\"{2}\">", app.Channel, app.UserID, app.Password);
+			string strEvent = String.Format ("<Event Id=\"105\" Tag=\"2\" Channel=\"{0}\" UserId=\"{1}\" Password=\"{2}\">", app.Channel, SecurityElement.Escape (app.UserID), SecurityElement.Escape (app.Password));
 			if (m_jobID != null && m_jobID != "") {
 				strEvent += "<JobId>" + SecurityElement.Escape (m_jobID) + "</JobId>";
 			}

@@ -1,10 +1,12 @@
 using System;
+using System.Globalization;
 using Android;
 using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Util;
 using Android.Locations;
+using Garnebex;
 
 namespace wlandroidui
 {
@@ -16,9 +18,10 @@ namespace wlandroidui
 		public void OnLocationChanged (Location location)
 		{
             string intent = "<Event Id=\"400\" Tag=\"1\" Channel=\"{0}\">    <Latitude>{1}</Latitude>    <Longitude>{2}</Longitude>    <Street></Street>    <City></City>    <State></State>    <Date>{3}</Date>  </Event>";
-            string time = string.Format(intent, ((GarnebexApplication)Application).Channel, location.Latitude, location.Longitude, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
+            string time = string.Format(CultureInfo.InvariantCulture, intent, ((GarnebexApplication)Application).Channel, location.Latitude, location.Longitude, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture));
 
 			Intent serv = new Intent ("com.garnebex.logbook.CoreprocessorService");
+			serv.SetPackage (Common.m_pkgCoreProcessor);
 			serv.PutExtra ("extra", time);
 			StartService (serv);
 		}

@@ -18,8 +18,10 @@ using System.Timers;
 using OxyPlot;
 using OxyPlot.XamarinAndroid;
 using System.Collections.Generic;
+using System.Security;
 using OxyPlot.Series;
 using OxyPlot.Axes;
+using Garnebex;
 
 namespace wlandroidui
 {
@@ -226,9 +228,10 @@ namespace wlandroidui
                 "      <Date>{1}</Date>" +
                 "      <SignatureType>Driver</SignatureType>" +
                 "</Event>";
-                String strCommand = String.Format(strRequestSignLog, m_channel, dateText.Text, m_userID, m_password);
+                String strCommand = String.Format(strRequestSignLog, m_channel, dateText.Text, SecurityElement.Escape(m_userID), SecurityElement.Escape(m_password));
 
                 Intent serviceIntent = new Intent("com.garnebex.logbook.CoreprocessorService");
+                serviceIntent.SetPackage(Common.m_pkgCoreProcessor);
                 serviceIntent.PutExtra("extra", strCommand);
                 StartService(serviceIntent);
             };
@@ -242,8 +245,9 @@ namespace wlandroidui
                 "<Event Id=\"302\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\">" +
                 "<Date>{1}</Date>" +
                 "</Event>";
-                String strCommand = String.Format(strRequestSignLog, m_channel, dateText.Text, m_userID, m_password);
+                String strCommand = String.Format(strRequestSignLog, m_channel, dateText.Text, SecurityElement.Escape(m_userID), SecurityElement.Escape(m_password));
                 Intent serviceIntent = new Intent("com.garnebex.logbook.CoreprocessorService");
+                serviceIntent.SetPackage(Common.m_pkgCoreProcessor);
                 serviceIntent.PutExtra("extra", strCommand);
                 StartService(serviceIntent);
             };
@@ -577,9 +581,10 @@ namespace wlandroidui
 
                             String strRequestClone =
                                  "<Event Id=\"201\" Tag=\"2\" Channel=\"{0}\" UserId=\"{1}\" Password=\"{2}\"/>";
-                             String strCommand = String.Format(strRequestClone, m_channel, m_userID, m_password);
+                             String strCommand = String.Format(strRequestClone, m_channel, SecurityElement.Escape(m_userID), SecurityElement.Escape(m_password));
 
                              Intent serviceIntent = new Intent("com.garnebex.logbook.CoreprocessorService");
+                             serviceIntent.SetPackage(Common.m_pkgCoreProcessor);
                              serviceIntent.PutExtra("extra", strCommand);
                              StartService(serviceIntent);
                              CallBaseBackPressed();
@@ -692,8 +697,9 @@ namespace wlandroidui
                     "<Event Id=\"302\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\">" +
                     "<Date>{1}</Date>" +
                     "</Event>";
-                    String strCommand = String.Format(strRequestSignLog, ((GridActivity)context).m_channel, ((TextView)((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date)).Text, ((GridActivity)context).m_userID, ((GridActivity)context).m_password);
+                    String strCommand = String.Format(strRequestSignLog, ((GridActivity)context).m_channel, ((TextView)((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date)).Text, SecurityElement.Escape(((GridActivity)context).m_userID), SecurityElement.Escape(((GridActivity)context).m_password));
                     Intent serviceIntent = new Intent("com.garnebex.logbook.CoreprocessorService");
+                    serviceIntent.SetPackage(Common.m_pkgCoreProcessor);
                     serviceIntent.PutExtra("extra", strCommand);
                     ((GridActivity)context).StartService(serviceIntent);
                 }
@@ -761,18 +767,20 @@ namespace wlandroidui
                         String strRequestSignLog =
                         "<Event Id=\"204\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\">" +
                         " <LogDate>{1}</LogDate></Event>";
-                        String strCommand = String.Format(strRequestSignLog, ((GridActivity)context).m_channel, ((TextView)((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date)).Text, ((GridActivity)context).m_userID, ((GridActivity)context).m_password);
+                        String strCommand = String.Format(strRequestSignLog, ((GridActivity)context).m_channel, ((TextView)((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date)).Text, SecurityElement.Escape(((GridActivity)context).m_userID), SecurityElement.Escape(((GridActivity)context).m_password));
 
                         Intent serviceIntent = new Intent("com.garnebex.logbook.CoreprocessorService");
+                        serviceIntent.SetPackage(Common.m_pkgCoreProcessor);
                         serviceIntent.PutExtra("extra", strCommand);
                         ((GridActivity)context).StartService(serviceIntent);
 
                         String strRequestServiceHours =
                         "<Event Id=\"600\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\">" +
                         " <LogDate>{1}</LogDate></Event>";
-                        String strServiceHourCommand = String.Format(strRequestServiceHours, ((GridActivity)context).m_channel, ((TextView)((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date)).Text, ((GridActivity)context).m_userID, ((GridActivity)context).m_password);
+                        String strServiceHourCommand = String.Format(strRequestServiceHours, ((GridActivity)context).m_channel, ((TextView)((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date)).Text, SecurityElement.Escape(((GridActivity)context).m_userID), SecurityElement.Escape(((GridActivity)context).m_password));
 
                         Intent serviceHourIntent = new Intent("com.garnebex.logbook.CoreprocessorService");
+                        serviceHourIntent.SetPackage(Common.m_pkgCoreProcessor);
                         serviceHourIntent.PutExtra("extra", strServiceHourCommand);
                         ((GridActivity)context).StartService(serviceHourIntent);
                     }
@@ -989,13 +997,15 @@ namespace wlandroidui
             UnregisterReceiver(m_gridReceiver);
             m_locationManager.RemoveUpdates(this);
             t1.Stop();
+            t2.Stop();
         }
 
         protected override void OnResume()
         {
             base.OnResume();
-            RegisterReceiver(m_gridReceiver, m_intentFilter);
-            m_locationManager.RequestLocationUpdates(m_locationProvider, 0, 0, this);
+            RegisterReceiver(m_gridReceiver, m_intentFilter, ReceiverFlags.NotExported);
+            if (!string.IsNullOrEmpty(m_locationProvider))
+                m_locationManager.RequestLocationUpdates(m_locationProvider, 0, 0, this);
             t1.Start();
             t2.Start();
             fromBtnSignOff = false;

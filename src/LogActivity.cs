@@ -19,6 +19,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
 using Android.Graphics;
+using Garnebex;
 
 namespace wlandroidui
 {
@@ -27,6 +28,7 @@ namespace wlandroidui
 	{
 		private string m_userID;
 		private string m_password;
+		private LogReceiver m_receiver;
 		private bool isGPSReady = false;
 		private string m_userName;
 		private string m_homeTerminal;
@@ -108,14 +110,14 @@ namespace wlandroidui
 
 			InitializeLocationManager ();
 
-			LogReceiver receiver = new LogReceiver ();
+			m_receiver = new LogReceiver ();
 			IntentFilter filter = new IntentFilter ();
 			filter.AddAction ("GARNEBEX_GRID_AVAILABLEHOURS");
 			filter.AddAction ("GARNEBEX_USERINFO_USERINFO");
 			filter.AddAction ("GARNEBEX_TRIPINFO");
 			filter.AddAction ("GARNEBEX_GRID_ALLLOG");
 			filter.AddAction ("GARNEBEX_EDITTRIP_ALLEQUIPMENTS");
-			this.RegisterReceiver (receiver, filter);
+			this.RegisterReceiver (m_receiver, filter, ReceiverFlags.NotExported);
 
 			var cmd = new CoreProcessCommand (this) { Channel = m_channel, UserID = m_userID, Password = m_password, EventID=207 };
 			cmd.Send ();
@@ -126,6 +128,7 @@ namespace wlandroidui
 					System.Security.SecurityElement.Escape(((GarnebexApplication)Application).UserID),
 					System.Security.SecurityElement.Escape(((GarnebexApplication)Application).Password));
 				Intent intent = new Intent("com.garnebex.logbook.CoreprocessorService");
+				intent.SetPackage(Common.m_pkgCoreProcessor);
 				intent.PutExtra("extra",inputStr);
 				StartService(intent);
 
@@ -157,6 +160,7 @@ namespace wlandroidui
 				             System.Security.SecurityElement.Escape (m_password));
 
 			var intent = new Intent ("com.garnebex.logbook.CoreprocessorService");
+			intent.SetPackage (Common.m_pkgCoreProcessor);
 			intent.PutExtra ("extra", two);
 			StartService (intent);
 
@@ -165,6 +169,7 @@ namespace wlandroidui
 			string resultStr = string.Format (eventStr, m_channel, System.DateTime.Now.ToString ("yyyy/MM/dd"),
 				System.Security.SecurityElement.Escape (m_userID), System.Security.SecurityElement.Escape (m_password));
 			var intent2 = new Intent ("com.garnebex.logbook.CoreprocessorService");
+			intent2.SetPackage (Common.m_pkgCoreProcessor);
 			intent2.PutExtra ("extra", resultStr);
 			StartService (intent2);
 		}
@@ -173,6 +178,12 @@ namespace wlandroidui
 		{
 			base.OnPause ();
 			_locationManager.RemoveUpdates(this);
+		}
+
+		protected override void OnDestroy ()
+		{
+			UnregisterReceiver (m_receiver);
+			base.OnDestroy ();
 		}
 
 		public override void OnBackPressed ()

@@ -11,6 +11,7 @@ using Android.Util;
 using Android.Text.Method;
 using System.Xml.Serialization;
 using Java.Lang;
+using Garnebex;
 
 namespace wlandroidui
 {
@@ -41,6 +42,7 @@ namespace wlandroidui
 				btnLogin.Text = "Waiting for Connecting...";
 
 				Intent service = new Intent ("com.garnebex.logbook.CoreprocessorService");
+				service.SetPackage (Common.m_pkgCoreProcessor);
 				service.PutExtra ("extra", "<Event Id=\"1\" Name=\"Garnebex\" Token=\"YOUR_APP_TOKEN\" Version=\"1.0\" Tag=\"2\" Port=\"0\"/>");
 				StartService (service);
 			};
@@ -50,12 +52,20 @@ namespace wlandroidui
 				Finish ();
 			};
 
-			LoginionReceiver receiver = new LoginionReceiver ();
+			m_receiver = new LoginionReceiver ();
 			IntentFilter filter = new IntentFilter ();
 			filter.AddAction ("GARNEBEX_LOGIN_SET_CONNECTION");
 			filter.AddAction ("GARNEBEX_LOGIN_SAVE_ACCOUNT");
-			RegisterReceiver (receiver, filter);
+			RegisterReceiver (m_receiver, filter, ReceiverFlags.NotExported);
 		}
+
+		protected override void OnDestroy ()
+		{
+			UnregisterReceiver (m_receiver);
+			base.OnDestroy ();
+		}
+
+		LoginionReceiver m_receiver;
 
 		int m_channel = -1;
 		private class LoginionReceiver: BroadcastReceiver
@@ -113,6 +123,7 @@ namespace wlandroidui
 			string intent = "<Event Id=\"200\" Tag=\"2\" Channel=\"{0}\" UserId=\"{1}\" Password=\"{2}\" Driver=\"True\" Timeout=\"60\"/>";
 			intent = string.Format (intent, m_channel, SecurityElement.Escape (FindViewById<EditText> (Resource.Id.Login_userId).Text), SecurityElement.Escape (FindViewById<EditText> (Resource.Id.Login_password).Text));
 			var serv = new Intent ("com.garnebex.logbook.CoreprocessorService");
+			serv.SetPackage (Common.m_pkgCoreProcessor);
 			serv.PutExtra ("extra", intent);
 			StartService (serv);
 		}

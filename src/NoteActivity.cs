@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using System.IO;
+using System.Security;
 
 using Android.OS;
 using Android.App;
@@ -58,15 +59,16 @@ namespace wlandroidui
 			m_intentFilter = new IntentFilter ();
 			m_intentFilter.AddAction(Common.m_actGarnebexGridAllLog); 
 
-			this.RegisterReceiver (m_gridReceiver, m_intentFilter); 
+			this.RegisterReceiver (m_gridReceiver, m_intentFilter, ReceiverFlags.NotExported); 
 
 			string strEvent = "<Event Id=\"204\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\"> <LogDate>{1}</LogDate></Event>"; 
 			strEvent = String.Format(strEvent, 
 				((GarnebexApplication)(this.Application)).Channel,
 				((GarnebexApplication)(this.Application)).CurrentDate,
-				((GarnebexApplication)(this.Application)).UserID,
-				((GarnebexApplication)(this.Application)).Password);
+				SecurityElement.Escape(((GarnebexApplication)(this.Application)).UserID),
+				SecurityElement.Escape(((GarnebexApplication)(this.Application)).Password));
 			Android.Content.Intent serviceIntent = new Android.Content.Intent(Common.m_actCoreProcessorService);
+			serviceIntent.SetPackage(Common.m_pkgCoreProcessor);
 			serviceIntent.PutExtra (Common.m_keyCoreprocEvent, strEvent); 
 			this.StartService (serviceIntent); 
 		}

@@ -10,6 +10,7 @@ using Android.Views;
 using Android.Telephony;
 using System.Xml.Serialization;
 using System.IO;
+using Garnebex;
 
 namespace wlandroidui
 {
@@ -23,17 +24,24 @@ namespace wlandroidui
 			ActionBar.SetHomeButtonEnabled (true);
 			ActionBar.SetDisplayHomeAsUpEnabled (true);
 
-			RecapReceiver receiver = new RecapReceiver ();
+			m_receiver = new RecapReceiver ();
 			IntentFilter filter = new IntentFilter ();
 			filter.AddAction ("GARNEBEX_RECAP_INFO");
 			filter.AddAction ("GARNEBEX_UNSIGNEDDATES");
-			RegisterReceiver (receiver, filter);
+			RegisterReceiver (m_receiver, filter, ReceiverFlags.NotExported);
 
 			string intent = "<Event Id=\"302\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\"> <Date>{1}</Date></Event>";
 			string time =  string.Format (intent, ((GarnebexApplication)Application).Channel, DateTime.Today.ToString ("yyyy/MM/dd"), SecurityElement.Escape (((GarnebexApplication)Application).UserID), SecurityElement.Escape (((GarnebexApplication)Application).Password));
 			Intent serv = new Intent ("com.garnebex.logbook.CoreprocessorService");
+			serv.SetPackage (Common.m_pkgCoreProcessor);
 			serv.PutExtra ("extra", time);
 			StartService (serv);
+		}
+
+		RecapReceiver m_receiver;
+		protected override void OnDestroy () {
+			UnregisterReceiver (m_receiver);
+			base.OnDestroy ();
 		}
 
 		public override bool OnOptionsItemSelected (IMenuItem item) {
@@ -111,6 +119,7 @@ namespace wlandroidui
 					string intent3 = " <Event Id=\"212\" Tag=\"2\" Channel=\"{0}\"  UserId=\"{1}\" Password=\"{2}\" NumberOfDays=\"{3}\"/>";
 					string time3 =  string.Format (intent3, ((GarnebexApplication)((RecapActivity)context).Application).Channel, SecurityElement.Escape (((GarnebexApplication)((RecapActivity)context).Application).UserID), SecurityElement.Escape (((GarnebexApplication)((RecapActivity)context).Application).Password), 14);
 					Intent serv3 = new Intent ("com.garnebex.logbook.CoreprocessorService");
+					serv3.SetPackage (Common.m_pkgCoreProcessor);
 					serv3.PutExtra ("extra", time3);
 					context.StartService (serv3);
 

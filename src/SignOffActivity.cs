@@ -6,6 +6,7 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
+using System.Security;
 
 using Android.OS;
 using Android.App;
@@ -84,7 +85,7 @@ namespace wlandroidui
 		protected override void OnResume ()
 		{
 			base.OnResume ();
-			this.RegisterReceiver (m_receiver, m_intentFilter);
+			this.RegisterReceiver (m_receiver, m_intentFilter, ReceiverFlags.NotExported);
 		}
 
 		void SaveClick (object sender, EventArgs e)
@@ -101,7 +102,7 @@ namespace wlandroidui
 			}
 
 			GarnebexApplication app = (GarnebexApplication)Application;
-			string header = String.Format ("<Event Id=\"{0}\" Tag=\"2\" Channel=\"{1}\" UserId=\"{2}\" Password=\"{3}\">", m_isDVIR ? 803 : 301, app.Channel, app.UserID, app.Password);
+			string header = String.Format ("<Event Id=\"{0}\" Tag=\"2\" Channel=\"{1}\" UserId=\"{2}\" Password=\"{3}\">", m_isDVIR ? 803 : 301, app.Channel, SecurityElement.Escape (app.UserID), SecurityElement.Escape (app.Password));
 
 			if (m_isDVIR) {
 				string equipId = Intent.GetStringExtra (Common.m_keyEquipId);
@@ -123,6 +124,7 @@ namespace wlandroidui
 			} else {
 				string strEvent = header + "<Date>" + Intent.GetStringExtra ("garnebex.date") + "</Date><SignatureType>Driver</SignatureType><SignatureData>" + signatureData + "</SignatureData></Event>";
 				Intent serviceIntent = new Intent (Common.m_actCoreProcessorService);
+				serviceIntent.SetPackage (Common.m_pkgCoreProcessor);
 				serviceIntent.PutExtra (Common.m_keyCoreprocEvent, strEvent);
 				StartService (serviceIntent);
 			}

@@ -8,7 +8,9 @@ using Android.Widget;
 using Android.Views;
 using Android.App;
 using System.Xml.Serialization;
+using System.Security;
 using Android.Util;
+using Garnebex;
 
 namespace wlandroidui
 {
@@ -25,6 +27,7 @@ namespace wlandroidui
 		private string m_userID;
 		private string m_password;
 		private string m_date;
+		private TokenReceiver m_receiver;
 
 		#endregion
 
@@ -43,12 +46,12 @@ namespace wlandroidui
 			this.ActionBar.SetHomeButtonEnabled (true);
 			this.ActionBar.SetDisplayHomeAsUpEnabled (true);
 
-			TokenReceiver receiver = new TokenReceiver ();
+			m_receiver = new TokenReceiver ();
 			IntentFilter filter = new IntentFilter ();
 			filter.AddAction ("GARNEBEX_UNSIGNEDDATES");
 			filter.AddAction ("GARNEBEX_GRID_INSPECTIONTOKEN");
 
-			RegisterReceiver (receiver, filter);
+			RegisterReceiver (m_receiver, filter, ReceiverFlags.NotExported);
 
 			m_userID = Intent.GetStringExtra ("garnebex.userId");
 			m_password = Intent.GetStringExtra ("garnebex.password");
@@ -63,10 +66,17 @@ namespace wlandroidui
 			//Send the command GetUnsignedDates to core process
 			string outputText;
 
-			outputText = string.Format(str, m_channel, m_date, m_userID, m_password, 302, 2);
+			outputText = string.Format(str, m_channel, m_date, SecurityElement.Escape(m_userID), SecurityElement.Escape(m_password), 302, 2);
 			Intent intent = new Intent("com.garnebex.logbook.CoreprocessorService");
+			intent.SetPackage(Common.m_pkgCoreProcessor);
             intent.PutExtra("extra", outputText);
 			StartService(intent);
+		}
+
+		protected override void OnDestroy ()
+		{
+			UnregisterReceiver (m_receiver);
+			base.OnDestroy ();
 		}
 
 		public override bool OnOptionsItemSelected (IMenuItem item)
@@ -123,9 +133,10 @@ namespace wlandroidui
 						TokenActivity activity = (TokenActivity)context;
 
 						string str = "<Event Id=\"210\" Tag=\"2\" Channel=\"{0}\" UserId=\"{1}\" Password=\"{2}\"/>";
-						string outputText = string.Format (str, activity.m_channel, activity.m_userID, activity.m_password);
+						string outputText = string.Format (str, activity.m_channel, SecurityElement.Escape (activity.m_userID), SecurityElement.Escape (activity.m_password));
 
 						Intent serviceIntent = new Intent ("com.garnebex.logbook.CoreprocessorService");
+						serviceIntent.SetPackage (Common.m_pkgCoreProcessor);
 						serviceIntent.PutExtra ("extra", outputText);
 						activity.StartService (serviceIntent);
 					}

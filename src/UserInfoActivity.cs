@@ -7,6 +7,8 @@ using System;
 using System.Xml.Serialization;
 using System.IO;
 using System.Collections.Generic;
+using System.Security;
+using Garnebex;
 
 namespace wlandroidui
 {
@@ -63,14 +65,15 @@ namespace wlandroidui
             if (app.AllEquipment == null || app.AllEquipment.Equipment == null)
             {
                 string strEvent = @"<Event Id=""104"" Tag=""2"" Channel=""{0}"" UserId=""{1}"" Password=""{2}""/>";
-                strEvent = string.Format(strEvent, app.Channel, app.UserID, app.Password);
+                strEvent = string.Format(strEvent, app.Channel, SecurityElement.Escape(app.UserID), SecurityElement.Escape(app.Password));
 
                 Intent intent = new Intent("com.garnebex.logbook.CoreprocessorService");
+                intent.SetPackage(Common.m_pkgCoreProcessor);
                 intent.PutExtra("extra", strEvent);
                 this.StartService(intent);
             }            
 
-            RegisterReceiver(m_receiver, m_intentFilter);
+            RegisterReceiver(m_receiver, m_intentFilter, ReceiverFlags.NotExported);
 
             Refresh();
 
@@ -145,7 +148,7 @@ namespace wlandroidui
         protected override void OnResume()
         {
             base.OnResume();
-            RegisterReceiver(m_receiver, m_intentFilter);
+            RegisterReceiver(m_receiver, m_intentFilter, ReceiverFlags.NotExported);
             Refresh();
         }
 
@@ -168,9 +171,10 @@ namespace wlandroidui
             }
 
             string strEvent = @"<Event Id=""205"" Tag=""2"" Channel=""{0}"" UserId=""{1}"" Password=""{2}""/>";
-            strEvent = string.Format(strEvent, (Application as GarnebexApplication).Channel, (Application as GarnebexApplication).UserID, (Application as GarnebexApplication).Password);
+            strEvent = string.Format(strEvent, (Application as GarnebexApplication).Channel, SecurityElement.Escape((Application as GarnebexApplication).UserID), SecurityElement.Escape((Application as GarnebexApplication).Password));
 
             Intent intent = new Intent("com.garnebex.logbook.CoreprocessorService");
+            intent.SetPackage(Common.m_pkgCoreProcessor);
             intent.PutExtra("extra", strEvent);
             this.StartService(intent);
 
@@ -178,29 +182,33 @@ namespace wlandroidui
 
             //1. cycle available
             string strTripInfo = @"<Event Id=""209"" Tag=""2"" Channel=""{0}"" UserId=""{2}"" Password=""{3}""> <LogDate>{1}</LogDate></Event>";
-            strTripInfo = string.Format(strTripInfo, (Application as GarnebexApplication).Channel, strDate, (Application as GarnebexApplication).UserID, (Application as GarnebexApplication).Password);
+            strTripInfo = string.Format(strTripInfo, (Application as GarnebexApplication).Channel, strDate, SecurityElement.Escape((Application as GarnebexApplication).UserID), SecurityElement.Escape((Application as GarnebexApplication).Password));
             Intent intentTripInfo = new Intent("com.garnebex.logbook.CoreprocessorService");
+            intentTripInfo.SetPackage(Common.m_pkgCoreProcessor);
             intentTripInfo.PutExtra("extra", strTripInfo);
             this.StartService(intentTripInfo);
 
             //2. odometer
             string strDistance = @"<Event Id=""607"" Tag=""2"" Channel=""{0}"" UserId=""{2}"" Password=""{3}""> <LogDate>{1}</LogDate></Event>";
-            strDistance = string.Format(strDistance, (Application as GarnebexApplication).Channel, strDate, (Application as GarnebexApplication).UserID, (Application as GarnebexApplication).Password);
+            strDistance = string.Format(strDistance, (Application as GarnebexApplication).Channel, strDate, SecurityElement.Escape((Application as GarnebexApplication).UserID), SecurityElement.Escape((Application as GarnebexApplication).Password));
             Intent intentDistance = new Intent("com.garnebex.logbook.CoreprocessorService");
+            intentDistance.SetPackage(Common.m_pkgCoreProcessor);
             intentDistance.PutExtra("extra", strDistance);
             this.StartService(intentDistance);
 
             //3. odometer 2
             string strDistance2 = @"<Event Id=""605"" Tag=""2"" Channel=""{0}"" UserId=""{2}"" Password=""{3}""> <LogDate>{1}</LogDate></Event>";
-            strDistance2 = string.Format(strDistance2, (Application as GarnebexApplication).Channel, strDate, (Application as GarnebexApplication).UserID, (Application as GarnebexApplication).Password);
+            strDistance2 = string.Format(strDistance2, (Application as GarnebexApplication).Channel, strDate, SecurityElement.Escape((Application as GarnebexApplication).UserID), SecurityElement.Escape((Application as GarnebexApplication).Password));
             Intent intentDistance2 = new Intent("com.garnebex.logbook.CoreprocessorService");
+            intentDistance2.SetPackage(Common.m_pkgCoreProcessor);
             intentDistance2.PutExtra("extra", strDistance2);
             this.StartService(intentDistance2);
 
             //4. trip info
             string strODForTrip = @"<Event Id=""611"" Tag=""2"" Channel=""{0}"" UserId=""{2}"" Password=""{3}""> <LogDate>{1}</LogDate></Event>";
-            strODForTrip = string.Format(strODForTrip, (Application as GarnebexApplication).Channel, strDate, (Application as GarnebexApplication).UserID, (Application as GarnebexApplication).Password);
+            strODForTrip = string.Format(strODForTrip, (Application as GarnebexApplication).Channel, strDate, SecurityElement.Escape((Application as GarnebexApplication).UserID), SecurityElement.Escape((Application as GarnebexApplication).Password));
             Intent intentODForTrip = new Intent("com.garnebex.logbook.CoreprocessorService");
+            intentODForTrip.SetPackage(Common.m_pkgCoreProcessor);
             intentODForTrip.PutExtra("extra", strODForTrip);
             this.StartService(intentODForTrip);
 
@@ -285,7 +293,7 @@ namespace wlandroidui
 
                                 List<string> equipIDList = new List<string>();
 
-                                if (allTrips.Jobs[i].EquipmentList != null && allTrips.Jobs[i].EquipmentList.Equipment != null)
+                                if (allTrips.Jobs[i].EquipmentList != null && allTrips.Jobs[i].EquipmentList.Equipment != null && (context.Application as GarnebexApplication).AllEquipment != null)
                                 {
                                     foreach (var each in allTrips.Jobs[i].EquipmentList.Equipment)
                                     {
@@ -299,7 +307,6 @@ namespace wlandroidui
                                                 if (eachFromAll.Type == "Truck" || eachFromAll.Type == "Utility Vehicle")
                                                 {
                                                     truck = eachFromAll.Type + " " + eachFromAll.Desc + "; ";
-                                                    count_truck++;
                                                 }
                                             }
                                         }
@@ -367,7 +374,7 @@ namespace wlandroidui
                                     };
                                     row.Id = i;
                                     row.SetBackgroundResource(Resource.Drawable.table_bg);
-                                    jobsTable.AddView(row, count_truck);
+                                    jobsTable.AddView(row, ++count_truck);
                                 }
 
                             }
@@ -399,8 +406,9 @@ namespace wlandroidui
 
                         //query - all trip info of today
                         string strODForTrip = @" <Event Id=""600"" Tag=""2"" Channel=""{0}""  UserId=""{2}"" Password=""{3}"">  <LogDate>{1}</LogDate></Event>";
-                        strODForTrip = string.Format(strODForTrip, (context.Application as GarnebexApplication).Channel, (context.Application as GarnebexApplication).CurrentDate, (context.Application as GarnebexApplication).UserID, (context.Application as GarnebexApplication).Password);
+                        strODForTrip = string.Format(strODForTrip, (context.Application as GarnebexApplication).Channel, (context.Application as GarnebexApplication).CurrentDate, SecurityElement.Escape((context.Application as GarnebexApplication).UserID), SecurityElement.Escape((context.Application as GarnebexApplication).Password));
                         Intent intentODForTrip = new Intent("com.garnebex.logbook.CoreprocessorService");
+                        intentODForTrip.SetPackage(Common.m_pkgCoreProcessor);
                         intentODForTrip.PutExtra("extra", strODForTrip);
                         context.StartService(intentODForTrip);
                     }
@@ -416,11 +424,12 @@ namespace wlandroidui
                     {
                         (context.Application as GarnebexApplication).AllEquipment = allEquip;
                         //query all trips for all equipments
-                        string strDate = (context as UserInfoActivity).Intent.GetStringExtra("garnebex.date");
+                        string strDate = (context as UserInfoActivity).FindViewById<TextView>(Resource.Id.tv_date).Text;
 
                         string strODForTrip = @" <Event Id=""600"" Tag=""2"" Channel=""{0}""  UserId=""{2}"" Password=""{3}"">  <LogDate>{1}</LogDate></Event>";
-                        strODForTrip = string.Format(strODForTrip, (context.Application as GarnebexApplication).Channel, strDate, (context.Application as GarnebexApplication).UserID, (context.Application as GarnebexApplication).Password);
+                        strODForTrip = string.Format(strODForTrip, (context.Application as GarnebexApplication).Channel, strDate, SecurityElement.Escape((context.Application as GarnebexApplication).UserID), SecurityElement.Escape((context.Application as GarnebexApplication).Password));
                         Intent intentODForTrip = new Intent("com.garnebex.logbook.CoreprocessorService");
+                        intentODForTrip.SetPackage(Common.m_pkgCoreProcessor);
                         intentODForTrip.PutExtra("extra", strODForTrip);
                         context.StartService(intentODForTrip);
                     }

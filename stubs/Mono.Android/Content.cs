@@ -30,8 +30,9 @@ namespace Android.Content
 		public string GetString (int resId) => Resources.GetString (resId);
 		public void StartActivity (Intent intent) => m_device.StartActivity (this, intent);
 		public void StartService (Intent service) => m_device.StartService (service);
-		public void SendBroadcast (Intent intent) => m_device.SendBroadcast (intent);
-		public Intent RegisterReceiver (BroadcastReceiver receiver, IntentFilter filter) { m_device.RegisterReceiver (this, receiver, filter); return null; }
+		public void SendBroadcast (Intent intent) => m_device.SendBroadcast (intent, PackageName);
+		public Intent RegisterReceiver (BroadcastReceiver receiver, IntentFilter filter) { m_device.RegisterReceiver (this, receiver, filter, 0); return null; }
+		public Intent RegisterReceiver (BroadcastReceiver receiver, IntentFilter filter, ReceiverFlags flags) { m_device.RegisterReceiver (this, receiver, filter, flags); return null; }
 		public void UnregisterReceiver (BroadcastReceiver receiver) => m_device.UnregisterReceiver (receiver);
 		public Java.Lang.Object GetSystemService (string name) => m_device.GetSystemService (name);
 		public ISharedPreferences GetSharedPreferences (string name, FileCreationMode mode) => m_device.Preferences (PackageName + "/" + name);
@@ -39,6 +40,10 @@ namespace Android.Content
 
 	[Flags]
 	public enum ActivityFlags { NewTask = 0x10000000, ClearTask = 0x8000 }
+
+	// A receiver registered NotExported gets only the broadcasts of its own package.
+	[Flags]
+	public enum ReceiverFlags { NotExported = 4 }
 
 	public class Intent : Java.Lang.Object
 	{

@@ -46,7 +46,7 @@ namespace Android.Host
 		readonly List<Activity> m_stack = new List<Activity> ();
 		readonly Dictionary<Type, Service> m_services = new Dictionary<Type, Service> ();
 		int m_startId;
-		readonly List<(Context context, BroadcastReceiver receiver, IntentFilter filter)> m_receivers = new List<(Context, BroadcastReceiver, IntentFilter)> ();
+		readonly List<(Context context, BroadcastReceiver receiver, IntentFilter filter, ReceiverFlags flags)> m_receivers = new List<(Context, BroadcastReceiver, IntentFilter, ReceiverFlags)> ();
 		readonly Dictionary<string, SharedPreferences> m_preferences = new Dictionary<string, SharedPreferences> ();
 		readonly LocationManager m_location;
 		readonly ConnectivityManager m_connectivity;
@@ -416,8 +416,11 @@ namespace Android.Host
 			a.Pause ();
 			m_stack.RemoveAt (i);
 			a.Destroy ();
+			int leaked;
 			lock (m_lock)
-				m_receivers.RemoveAll (r => r.context == a);
+				leaked = m_receivers.RemoveAll (r => r.context == a);
+			if (leaked > 0)
+				Print ($"E/ActivityThread: Activity {a.GetType ().Name} has leaked IntentReceiver; are you missing a call to unregisterReceiver()?");
 			Print ("finish " + a.GetType ().Name);
 			if (resumeBelow && m_stack.Count == 0)
 				Print ("app closed");
@@ -427,10 +430,13 @@ namespace Android.Host
 
 		static string[] Actions (Type t) => t.GetCustomAttributes<IntentFilterAttribute> ().SelectMany (f => f.Actions).ToArray ();
 
-		// An intent to a service: by its type, or by an action in its [IntentFilter]; created once, then started.
+		// An intent to a service: by its type, or by an action in its [IntentFilter] within the package it names
+		// (an implicit one throws, as since Android 5.0); created once, then started.
 		internal void StartService (Intent intent)
 		{
-			var (p, type) = m_packages.Values.SelectMany (x => x.Services.Select (s => (x, s)))
+			if (intent.m_type == null && intent.Package == null)
+				throw new ArgumentException ("Service Intent must be explicit: " + intent);
+			var (p, type) = m_packages.Values.Where (x => intent.Package == null || x.Name == intent.Package).SelectMany (x => x.Services.Select (s => (x, s)))
 				.FirstOrDefault (e => intent.m_type != null ? e.s == intent.m_type : Actions (e.s).Contains (intent.Action));
 			if (type == null) {
 				Print ($"W/ActivityManager: Unable to start service {intent} U=0: not found");
@@ -447,15 +453,16 @@ namespace Android.Host
 			});
 		}
 
-		internal void SendBroadcast (Intent intent) => Post (() => {
-			List<(Context context, BroadcastReceiver receiver, IntentFilter filter)> registered;
+		internal void SendBroadcast (Intent intent, string sender) => Post (() => {
+			List<(Context context, BroadcastReceiver receiver, IntentFilter filter, ReceiverFlags flags)> registered;
 			lock (m_lock)
 				registered = m_receivers.ToList ();
 			foreach (var r in registered) {
 				bool still;
 				lock (m_lock)
 					still = m_receivers.Contains (r);
-				if (still && r.filter.m_actions.Contains (intent.Action) && (intent.Package == null || r.context.PackageName == intent.Package))
+				if (still && r.filter.m_actions.Contains (intent.Action) && (intent.Package == null || r.context.PackageName == intent.Package)
+					&& (!r.flags.HasFlag (ReceiverFlags.NotExported) || r.context.PackageName == sender))
 					r.receiver.OnReceive (r.context, intent);
 			}
 			foreach (Package p in m_packages.Values.Where (x => intent.Package == null || x.Name == intent.Package).ToList ())
@@ -463,11 +470,11 @@ namespace Android.Host
 					((BroadcastReceiver)Activator.CreateInstance (type, true)).OnReceive (p.Application, intent);
 		});
 
-		internal void RegisterReceiver (Context context, BroadcastReceiver receiver, IntentFilter filter)
+		internal void RegisterReceiver (Context context, BroadcastReceiver receiver, IntentFilter filter, ReceiverFlags flags)
 		{
 			lock (m_lock)
-				if (!m_receivers.Contains ((context, receiver, filter)))
-					m_receivers.Add ((context, receiver, filter));
+				if (!m_receivers.Contains ((context, receiver, filter, flags)))
+					m_receivers.Add ((context, receiver, filter, flags));
 		}
 
 		internal void UnregisterReceiver (BroadcastReceiver receiver)

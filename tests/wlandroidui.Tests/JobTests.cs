@@ -64,6 +64,16 @@ namespace wlandroidui.Tests
 			Device d = LoggedIn ();
 			Assert.True (App (d).Channel > 0);
 			Assert.Contains ($"I/CoreProcessor: request 400 on channel {App (d).Channel}: position 45.5, -73.6", d.Run ("fix 45.5 -73.6"));
+
+			// a device whose language writes decimals with a comma
+			CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone ();
+			comma.NumberFormat.NumberDecimalSeparator = ",";
+			CultureInfo.CurrentCulture = comma;
+			try {
+				Assert.Contains ("position 45.25, -73.5", d.Run ("fix 45.25 -73.5"));
+			} finally {
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		[Fact]
@@ -73,6 +83,7 @@ namespace wlandroidui.Tests
 			Assert.Contains ("request 1 on channel -1", d.Output);
 			Assert.Contains ($"request 200 on channel {App (d).Channel}", d.Output);
 			Assert.Equal (new[] { "GridActivity" }, d.Activities.Select (a => a.GetType ().Name));
+			Assert.DoesNotContain ("leaked", d.Output);
 
 			Run (d, "back", "dialog ok");
 			d.Launch (Package);
@@ -80,6 +91,15 @@ namespace wlandroidui.Tests
 			Assert.Equal ("driver1", Text (d, Resource.Id.Login_userId));
 			d.Run ("tap Login_btnCancel");
 			Assert.IsType<MainActivity> (d.Top);
+
+			// a password with characters that XML escapes reaches the core from every screen
+			Device d2 = Program.Boot (true);
+			Run (d2, "tap Main_btnLogin", "type Login_userId driver2", "type Login_password p&ss\"<2>", "tap Login_btnLogin", "menu action_logbook_userInfo");
+			Assert.Equal ("Ann Lee", Text (d2, Resource.Id.tv_userName));
+			Assert.Equal ("USA 60 hour / 7 day", Text (d2, Resource.Id.tv_cycle));
+			Run (d2, "back", "menu action_logbook_remark", "back", "menu action_logbook_inspectionToken");
+			Assert.Matches (@"^\d{6}$", Text (d2, Resource.Id.txtToken));
+			Assert.DoesNotContain ("NAK", d2.Output);
 		}
 
 		[Fact]
@@ -173,12 +193,14 @@ namespace wlandroidui.Tests
 		[Fact]
 		public void Job10_Recap_FourteenDaysNewestFirst ()
 		{
-			string screen = LoggedIn ("menu action_logbook_recap").Screen ();
+			Device d = LoggedIn ("menu action_logbook_recap");
+			string screen = d.Screen ();
 			Assert.Contains ($"row 0: {Today} | USA 70 hour / 8 day | 46:00 | 0:00 | No", screen);
 			Assert.Contains ($"row 1: {Day (-1)} | USA 70 hour / 8 day | 46:00 | 9:00 | No", screen);
 			Assert.Contains ($"row 2: {Day (-2)} | USA 70 hour / 8 day | 37:00 | 8:30 | Yes", screen);
 			Assert.Contains ($"row 13: {Day (-13)} | - | 0:00 | 0:00 | No", screen);
 			Assert.DoesNotContain ("row 14:", screen);
+			Assert.DoesNotContain ("leaked", d.Run ("back"));
 		}
 
 		[Fact]
@@ -205,6 +227,11 @@ namespace wlandroidui.Tests
 			Assert.Equal ("Mike Ross", Text (d, Resource.Id.editTrip_coDriver));
 			Assert.Contains ("item 0: Truck : Tractor 101 checked", d.Screen ());
 			Assert.Contains ("item 2: Trailer : Dry van 5301 checked", d.Screen ());
+
+			// a job with two trucks keeps one row
+			Run (d, "row editTrip_equipments 1", "tap editTrip_btnSave");
+			Assert.Contains ("row 1: Truck Tractor 102;  | 121880 | 121462 | - | -", d.Screen ());
+			Assert.Equal (2, d.Top.FindViewById<TableLayout> (Resource.Id.tl_jobsTable).ChildCount);
 		}
 
 		[Fact]
@@ -325,6 +352,7 @@ namespace wlandroidui.Tests
 			Assert.Contains ("request 210", d.Run ("menu action_logbook_inspectionToken"));
 			Assert.Matches (@"^\d{6}$", Text (d, Resource.Id.txtToken));
 			Assert.StartsWith ("Expired on ", Text (d, Resource.Id.txtTokenExpiry));
+			Assert.DoesNotContain ("leaked", d.Output);
 		}
 
 		[Fact]
@@ -380,9 +408,9 @@ namespace wlandroidui.Tests
 			Run (d, "back", "menu home");
 			Assert.IsType<UserInfoActivity> (d.Top);
 			Assert.Contains ("dialog: Warning: Are you sure to quit this application?", Run (d, "back", "back"));
-			d.Run ("dialog ok");
+			Assert.DoesNotContain ("leaked", d.Run ("dialog ok"));
 			GridActivity grid = Assert.IsType<GridActivity> (d.Top);
-			Run (d, $"start LogActivity garnebex.userId=driver1 garnebex.password=pass1 garnebex.channel={App (d).Channel}", "menu editDuty");
+			Run (d, $"start LogActivity garnebex.userId=driver1 garnebex.password=pass1 garnebex.channel={App (d).Channel}", "gps off", "menu editDuty");
 			Assert.NotSame (grid, d.Top);
 			Assert.Equal ("driver1", Assert.IsType<GridActivity> (d.Top).Intent.GetStringExtra ("garnebex.userId"));
 		}
