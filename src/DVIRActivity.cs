@@ -143,7 +143,7 @@ namespace wlandroidui
 
 		int m_Index = -1;
         string m_DVIRInfo;
-        int m_currentCategorayIndex;
+        int m_currentCategoryIndex;
         string m_stateName;
 		string m_locationName;
 
@@ -173,7 +173,7 @@ namespace wlandroidui
 		void updateDVIRCategory(string equipType)
 		{
 			//clear table
-            var tempDVIRCategory = (from x in ((GarnebexApplication)Application).DVIRCategoary.Category where x.EquipmentType == equipType orderby x.CategoryName select x).ToArray();
+            var tempDVIRCategory = (from x in ((GarnebexApplication)Application).DVIRCategory.Category where x.EquipmentType == equipType orderby x.CategoryName select x).ToArray();
 
 			var table = FindViewById<TableLayout> (Resource.Id.CategoryTableLayout);
 			var count = table.ChildCount;
@@ -183,7 +183,7 @@ namespace wlandroidui
 
 			//question's background
 			Spinner dailyEquipmentList = FindViewById<Spinner> (Resource.Id.dvir_equiplist);
-			String eqiupId = ((EquipmentEx)dailyEquipmentList.SelectedItem).Id;
+			String equipId = ((EquipmentEx)dailyEquipmentList.SelectedItem).Id;
 
 			int length = tempDVIRCategory.Length;
 
@@ -198,7 +198,7 @@ namespace wlandroidui
 
             if (inspections != null)
             {
-                var inspectionsDate = inspections.Where(insItem => insItem.EquipmentId == eqiupId && DateTime.Parse(GetInspectionTimeStamp()) == DateTime.Parse(insItem.InsTime));
+                var inspectionsDate = inspections.Where(insItem => insItem.EquipmentId == equipId && DateTime.Parse(GetInspectionTimeStamp()) == DateTime.Parse(insItem.InsTime));
 
                 if (inspectionsDate.Count() > 0) {
 					isAllSigned = string.Equals(inspectionsDate.First().Signed, "true", StringComparison.OrdinalIgnoreCase);
@@ -266,7 +266,7 @@ namespace wlandroidui
 				row.AddView (defectCell, 1);
 
 				row.Click += delegate {
-					m_currentCategorayIndex = row.Id;
+					m_currentCategoryIndex = row.Id;
 					updateInspectionItems(row.Id);
 					
 					for (int j = 0; j < length; j++) {
@@ -283,12 +283,12 @@ namespace wlandroidui
 				table.AddView (row, i);
 			}
 
-			if (m_currentCategorayIndex >= length)
-				m_currentCategorayIndex = 0;
+			if (m_currentCategoryIndex >= length)
+				m_currentCategoryIndex = 0;
 
 			if (length > 0) {
-				updateInspectionItems (m_currentCategorayIndex);
-				table.GetChildAt (m_currentCategorayIndex).SetBackgroundColor (Android.Graphics.Color.DimGray);
+				updateInspectionItems (m_currentCategoryIndex);
+				table.GetChildAt (m_currentCategoryIndex).SetBackgroundColor (Android.Graphics.Color.DimGray);
 			}
 		}
 
@@ -305,7 +305,7 @@ namespace wlandroidui
             var items = (from x in DVIRCategory[itemIndex].InspectionItem orderby x.DefectLevel, x.Defect select x).ToArray();
 
 			Spinner dailyEquipmentList = FindViewById<Spinner> (Resource.Id.dvir_equiplist);
-			String eqiupId = ((EquipmentEx)dailyEquipmentList.SelectedItem).Id;
+			String equipId = ((EquipmentEx)dailyEquipmentList.SelectedItem).Id;
 
 			//Update view(table) content
 			for (int i = 0; i < length; i++) {				
@@ -341,7 +341,7 @@ namespace wlandroidui
 				defectCell.Text = "No";
                 var insArray = (((GarnebexApplication)Application).Inspections);
 				if (insArray != null) {					
-                    var inspectionsDate = insArray.Where(insItem => insItem.EquipmentId == eqiupId && DateTime.Parse(GetInspectionTimeStamp()) == DateTime.Parse(insItem.InsTime));
+                    var inspectionsDate = insArray.Where(insItem => insItem.EquipmentId == equipId && DateTime.Parse(GetInspectionTimeStamp()) == DateTime.Parse(insItem.InsTime));
 					if (inspectionsDate.Count () > 0 && inspectionsDate.First().Defects != null) {
 						//deal with all same category and item
                         var defectItems = inspectionsDate.First().Defects.InspectionItem.Where(defectItem => defectItem.CategoryId == DVIRCategory[itemIndex].CategoryId && defectItem.Id == items[i].Id);
@@ -365,7 +365,7 @@ namespace wlandroidui
 					var intent = new Intent(this, typeof(DVIRCommentActivity));
 					intent.PutExtra("garnebex.defect_index", items[row.Id].Id);
 						intent.PutExtra("garnebex.category_index", DVIRCategory[itemIndex].CategoryId);
-					intent.PutExtra("garnebex.equipId", eqiupId);
+					intent.PutExtra("garnebex.equipId", equipId);
 					intent.PutExtra("garnebex.dvir_readonly", m_Index > -1);
 					intent.PutExtra("garnebex.dvir_instime", GetInspectionTimeStamp());
                         intent.PutExtra("garnebex.defect_desc", items[row.Id].Defect);
@@ -380,7 +380,7 @@ namespace wlandroidui
 		}
 		void Refresh ()
 		{
-            if (((GarnebexApplication)Application).DVIRCategoary == null)
+            if (((GarnebexApplication)Application).DVIRCategory == null)
             {
                 //DVIR API 801
 
@@ -511,9 +511,9 @@ namespace wlandroidui
                 var intent3 = new Intent (this, typeof(SignOffActivity));
 
 				Spinner dailyEquipmentList = FindViewById<Spinner> (Resource.Id.dvir_equiplist);
-				String eqiupId = ((EquipmentEx)dailyEquipmentList.SelectedItem).Id;
+				String equipId = ((EquipmentEx)dailyEquipmentList.SelectedItem).Id;
 
-				intent3.PutExtra ("garnebex.equipId", eqiupId);
+				intent3.PutExtra ("garnebex.equipId", equipId);
 
                 intent3.PutExtra("garnebex.dvir_instime", GetInspectionTimeStamp());
 
@@ -591,7 +591,7 @@ namespace wlandroidui
 					var getDVIRItem = ((GetDVIRItemsEvent)dvirReader.Deserialize (new System.IO.StringReader (dvirCategory)));
 					if (getDVIRItem.Response == "ACK") {
                         var dvir = ((DVIRActivity)context);
-                        ((GarnebexApplication)dvir.Application).DVIRCategoary = getDVIRItem;
+                        ((GarnebexApplication)dvir.Application).DVIRCategory = getDVIRItem;
 
                         dvir.updateEquipList();
 					}

@@ -78,7 +78,7 @@ namespace wlandroidui
 				SendEvent (EventHeader (401) + "<Latitude>" + Intent.GetDoubleExtra ("garnebex.currentLat", 0).ToString (CultureInfo.InvariantCulture) + "</Latitude><Longitude>" + Intent.GetDoubleExtra ("garnebex.currentLong", 0).ToString (CultureInfo.InvariantCulture) + "</Longitude></Event>");
 			}
 
-			if (app.AllStopAtions == null) {
+			if (app.AllStopActions == null) {
 				new CoreProcessCommand (this) { Channel = app.Channel, UserID = app.UserID, Password = app.Password, EventID = (int)ActivityID.REQ_GRID_EDITSTATE_ALLSTOPS }.Send ();
 			} else {
 				FillStopActions ();
@@ -120,7 +120,7 @@ namespace wlandroidui
 		void FillStopActions ()
 		{
 			List<string> descs = new List<string> ();
-			StopAction[] stopActions = ((GarnebexApplication)Application).AllStopAtions.StopActions;
+			StopAction[] stopActions = ((GarnebexApplication)Application).AllStopActions.StopActions;
 			if (stopActions != null) {
 				foreach (StopAction stopAction in stopActions) {
 					descs.Add (stopAction.Desc);
@@ -132,7 +132,7 @@ namespace wlandroidui
 		string GetStopActionId ()
 		{
 			Spinner spinner = FindViewById<Spinner> (Resource.Id.editDuty_stopAction);
-			QueryStopActionsEvent allStops = ((GarnebexApplication)Application).AllStopAtions;
+			QueryStopActionsEvent allStops = ((GarnebexApplication)Application).AllStopActions;
 			if (spinner.SelectedItem != null && allStops != null && allStops.StopActions != null) {
 				foreach (StopAction stopAction in allStops.StopActions) {
 					if (stopAction.Desc == spinner.SelectedItem.ToString ()) {
@@ -197,7 +197,7 @@ namespace wlandroidui
 					XmlSerializer serializer = new XmlSerializer (typeof(QueryStopActionsEvent));
 					QueryStopActionsEvent stopActions = (QueryStopActionsEvent)serializer.Deserialize (new StringReader (intent.GetStringExtra ("garnebex.editstate_allstops")));
 					if (stopActions.Response == Common.m_strACK) {
-						((GarnebexApplication)activity.Application).AllStopAtions = stopActions;
+						((GarnebexApplication)activity.Application).AllStopActions = stopActions;
 						activity.FillStopActions ();
 					}
 				} else if (intent.Action == "GARNEBEX_LOCATIONS") {

@@ -4,7 +4,7 @@
  * in one list where each entry is identified by its equipment id and inspection time. UpdateDVIR
  * adds or refreshes an inspection's header fields. GetDVIRComment and SetDVIRComment read or write
  * the comment on one defect, identified by category id and defect id. New defect entries copy
- * their details from DVIRCategoary, so that catalogue must be loaded before a comment is set on a
+ * their details from DVIRCategory, so that catalogue must be loaded before a comment is set on a
  * defect not yet recorded.
  */
 using System;
@@ -35,14 +35,14 @@ namespace wlandroidui
 		public HoursAvailableEvent HoursAvailable { get;set; }
 		//Equipment List
 		public QueryEquipmentListEvent AllEquipment { get; set; }
-		public QueryStopActionsEvent AllStopAtions { get; set; }
+		public QueryStopActionsEvent AllStopActions { get; set; }
 		public LogEntry CurrentLog { get;set; }
 		public LogEntry TodayLatestLog { get;set; }
 
 		public CurrentUserInfoEvent UserInfo { get; set; }
 
-		//DVIR Categoary
-		public GetDVIRItemsEvent DVIRCategoary { get; set; }
+		//DVIR Category
+		public GetDVIRItemsEvent DVIRCategory { get; set; }
 		public List<Inspection> Inspections { get; set; }
 		public string LatestJobRef {get;set;}
 
@@ -65,8 +65,8 @@ namespace wlandroidui
 		{
 			UserInfo = null;
 			AllEquipment = null;
-			AllStopAtions = null;
-			DVIRCategoary = null;
+			AllStopActions = null;
+			DVIRCategory = null;
 			SignatureData = null;
 			SavedSignature = null;
 
@@ -175,7 +175,7 @@ namespace wlandroidui
 		}
 
 		/// <summary>
-		/// Builds a defect entry by looking up defectID inside categoryID in DVIRCategoary. First()
+		/// Builds a defect entry by looking up defectID inside categoryID in DVIRCategory. First()
 		/// throws InvalidOperationException if either id is absent. For example, category "3"
 		/// without defect "7" throws instead of returning an item.
 		/// </summary>
@@ -184,7 +184,7 @@ namespace wlandroidui
 			inspItem.CategoryId = categoryID;
 			inspItem.Id = defectID;
 			inspItem.Comment = comment;
-			IEnumerable<Category> filterCategory = DVIRCategoary.Category.Where (category => category.CategoryId == categoryID);
+			IEnumerable<Category> filterCategory = DVIRCategory.Category.Where (category => category.CategoryId == categoryID);
 			Category category = filterCategory.First ();
 			// Get the defect details from the category's defect list
 			InspectionItem itemUpdate = category.InspectionItem.Where (item => item.Id == defectID).First();

@@ -52,7 +52,7 @@ namespace wlandroidui
 				Finish ();
 			};
 
-			m_receiver = new LoginionReceiver ();
+			m_receiver = new LoginReceiver ();
 			IntentFilter filter = new IntentFilter ();
 			filter.AddAction ("GARNEBEX_LOGIN_SET_CONNECTION");
 			filter.AddAction ("GARNEBEX_LOGIN_SAVE_ACCOUNT");
@@ -65,10 +65,10 @@ namespace wlandroidui
 			base.OnDestroy ();
 		}
 
-		LoginionReceiver m_receiver;
+		LoginReceiver m_receiver;
 
 		int m_channel = -1;
-		private class LoginionReceiver: BroadcastReceiver
+		private class LoginReceiver: BroadcastReceiver
 		{
 			public override void  OnReceive (Context context, Intent intent) {
 				if (intent.Action == "GARNEBEX_LOGIN_SET_CONNECTION") {

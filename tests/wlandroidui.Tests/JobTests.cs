@@ -384,7 +384,7 @@ namespace wlandroidui.Tests
 			Assert.Contains ($"request 201 on channel {channel}", quit);
 			Assert.Contains ("app closed", quit);
 			Assert.Null (App (d).CurrentDate);
-			Assert.Null (App (d).AllStopAtions);
+			Assert.Null (App (d).AllStopActions);
 		}
 
 		[Fact]

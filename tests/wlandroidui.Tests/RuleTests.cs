@@ -21,7 +21,7 @@ namespace wlandroidui.Tests
 		static GarnebexApplication WithCatalogue ()
 		{
 			GarnebexApplication app = NewApp ();
-			app.DVIRCategoary = new GetDVIRItemsEvent { Category = new[] {
+			app.DVIRCategory = new GetDVIRItemsEvent { Category = new[] {
 				new Category { CategoryId = "2", EquipmentType = "Truck", InspectionItem = new[] {
 					new InspectionItem { Id = "3", CategoryId = "2", Defect = "Headlight out", DefectLevel = "Minor", DefAbbr = "HL" },
 					new InspectionItem { Id = "4", CategoryId = "2", Defect = "Turn signal out", DefectLevel = "Minor", DefAbbr = "TS" } } } } };
