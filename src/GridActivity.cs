@@ -168,7 +168,7 @@ namespace wlandroidui
                     DatePickerDialog dpd = new DatePickerDialog(this, new DatePickSetListener(dateText), dt.Year, dt.Month - 1, dt.Day);
                     dpd.DatePicker.SpinnersShown = true;
                     dpd.DatePicker.CalendarViewShown = false;
-                    ((ViewGroup)dpd.DatePicker).DescendantFocusability = DescendantFocusability.BlockDescendants;
+                    dpd.DatePicker.DescendantFocusability = DescendantFocusability.BlockDescendants;
 
                     System.DateTime epoch = new System.DateTime(1970, 1, 01, 0, 0, 0, 0);
                     TimeSpan diffTS;
@@ -473,7 +473,7 @@ namespace wlandroidui
                         intent.PutExtra("garnebex.userId", m_userID);
                         intent.PutExtra("garnebex.password", m_password);
                         intent.PutExtra("garnebex.channel", m_channel);
-                        intent.PutExtra("garnebex.date", ((TextView)FindViewById<TextView>(Resource.Id.tv_Date)).Text);
+                        intent.PutExtra("garnebex.date", FindViewById<TextView>(Resource.Id.tv_Date).Text);
                         StartActivity(intent);
                         return true;
 
@@ -484,7 +484,7 @@ namespace wlandroidui
                         intent.PutExtra("garnebex.userId", m_userID);
                         intent.PutExtra("garnebex.password", m_password);
                         intent.PutExtra("garnebex.channel", m_channel);
-                        intent.PutExtra("garnebex.date", ((TextView)FindViewById<TextView>(Resource.Id.tv_Date)).Text);
+                        intent.PutExtra("garnebex.date", FindViewById<TextView>(Resource.Id.tv_Date).Text);
                         StartActivity(intent);
                         return true;
 
@@ -523,7 +523,7 @@ namespace wlandroidui
                         intent.PutExtra("garnebex.userId", m_userID);
                         intent.PutExtra("garnebex.password", m_password);
                         intent.PutExtra("garnebex.channel", m_channel);
-                        intent.PutExtra("garnebex.date", ((TextView)FindViewById<TextView>(Resource.Id.tv_Date)).Text);
+                        intent.PutExtra("garnebex.date", FindViewById<TextView>(Resource.Id.tv_Date).Text);
                         StartActivity(intent);
                         return true;
 
@@ -697,7 +697,7 @@ namespace wlandroidui
                     "<Event Id=\"302\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\">" +
                     "<Date>{1}</Date>" +
                     "</Event>";
-                    String strCommand = String.Format(strRequestSignLog, ((GridActivity)context).m_channel, ((TextView)((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date)).Text, SecurityElement.Escape(((GridActivity)context).m_userID), SecurityElement.Escape(((GridActivity)context).m_password));
+                    String strCommand = String.Format(strRequestSignLog, ((GridActivity)context).m_channel, ((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date).Text, SecurityElement.Escape(((GridActivity)context).m_userID), SecurityElement.Escape(((GridActivity)context).m_password));
                     Intent serviceIntent = new Intent("com.garnebex.logbook.CoreprocessorService");
                     serviceIntent.SetPackage(Common.m_pkgCoreProcessor);
                     serviceIntent.PutExtra("extra", strCommand);
@@ -725,7 +725,7 @@ namespace wlandroidui
                                 .SetPositiveButton(Android.Resource.String.Ok, (o, e) =>
                                     {
                                         Intent intent1 = new Intent(context, typeof(SignOffActivity));
-                                        intent1.PutExtra("garnebex.date", ((TextView)((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date)).Text);
+                                        intent1.PutExtra("garnebex.date", ((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date).Text);
                                         intent1.PutExtra("garnebex.is_signed", ((GridActivity)context).isSigned);
                                         context.StartActivity(intent1);
                                     })
@@ -738,7 +738,7 @@ namespace wlandroidui
                         else
                         {
                             Intent signOffIntent = new Intent(context, typeof(SignOffActivity));
-                            signOffIntent.PutExtra("garnebex.date", ((TextView)((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date)).Text);
+                            signOffIntent.PutExtra("garnebex.date", ((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date).Text);
                             signOffIntent.PutExtra("garnebex.is_signed", ((GridActivity)context).isSigned);
                             context.StartActivity(signOffIntent);
                         }
@@ -767,7 +767,7 @@ namespace wlandroidui
                         String strRequestSignLog =
                         "<Event Id=\"204\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\">" +
                         " <LogDate>{1}</LogDate></Event>";
-                        String strCommand = String.Format(strRequestSignLog, ((GridActivity)context).m_channel, ((TextView)((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date)).Text, SecurityElement.Escape(((GridActivity)context).m_userID), SecurityElement.Escape(((GridActivity)context).m_password));
+                        String strCommand = String.Format(strRequestSignLog, ((GridActivity)context).m_channel, ((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date).Text, SecurityElement.Escape(((GridActivity)context).m_userID), SecurityElement.Escape(((GridActivity)context).m_password));
 
                         Intent serviceIntent = new Intent("com.garnebex.logbook.CoreprocessorService");
                         serviceIntent.SetPackage(Common.m_pkgCoreProcessor);
@@ -777,7 +777,7 @@ namespace wlandroidui
                         String strRequestServiceHours =
                         "<Event Id=\"600\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\">" +
                         " <LogDate>{1}</LogDate></Event>";
-                        String strServiceHourCommand = String.Format(strRequestServiceHours, ((GridActivity)context).m_channel, ((TextView)((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date)).Text, SecurityElement.Escape(((GridActivity)context).m_userID), SecurityElement.Escape(((GridActivity)context).m_password));
+                        String strServiceHourCommand = String.Format(strRequestServiceHours, ((GridActivity)context).m_channel, ((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date).Text, SecurityElement.Escape(((GridActivity)context).m_userID), SecurityElement.Escape(((GridActivity)context).m_password));
 
                         Intent serviceHourIntent = new Intent("com.garnebex.logbook.CoreprocessorService");
                         serviceHourIntent.SetPackage(Common.m_pkgCoreProcessor);
@@ -893,7 +893,7 @@ namespace wlandroidui
                             if (signedAll && ((GridActivity)context).m_signatureData!=null)
                             {
                                 signedTimestampView.Text = "Signed at " + ((GridActivity)context).m_signedTimestamp;
-                                ((TextView)((GridActivity)context).buttonSignedOff).Text = "View";
+                                ((GridActivity)context).buttonSignedOff.Text = "View";
                                 ((GridActivity)context).isSigned = true;
                                 if (dt.ToString("yyyy/MM/dd") == DateTime.Today.ToString("yyyy/MM/dd"))
                                 {
@@ -902,7 +902,7 @@ namespace wlandroidui
                             }
                             else if (((GridActivity)context).isSigned)
                             {
-                                ((TextView)((GridActivity)context).buttonSignedOff).Text = "Sign Off";
+                                ((GridActivity)context).buttonSignedOff.Text = "Sign Off";
                                 ((GridActivity)context).isSigned = false;
                                 signedTimestampView.Text = "";
                             }

@@ -153,8 +153,7 @@ namespace wlandroidui
 			String dmlQueryLogStatuses = " <Event Id=\"600\" Tag=\"2\" Channel=\"{0}\"  "
 					+ "UserId=\"{2}\" Password=\"{3}\">  <LogDate>{1}</LogDate></Event>";
 
-			string one = dmlQueryLogStatuses;
-			string two = string.Format (one, m_channel,
+			string two = string.Format (dmlQueryLogStatuses, m_channel,
 				             System.DateTime.Now.ToString ("yyyy/MM/dd"),
 				             System.Security.SecurityElement.Escape (m_userID),
 				             System.Security.SecurityElement.Escape (m_password));

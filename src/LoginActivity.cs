@@ -108,7 +108,7 @@ namespace wlandroidui
 						if(response1.Value.Length < 100) {
 							text = response1.Value;
 						}
-						Toast toast = Toast.MakeText ((LoginActivity)context, text, ToastLength.Long);
+						Toast toast = Toast.MakeText (context, text, ToastLength.Long);
 						toast.SetGravity (GravityFlags.Center, 0, 0);
 						toast.Show ();
 					}

@@ -363,10 +363,8 @@ namespace wlandroidui
 
                                     row.Click += delegate
                                     {
-                                        Intent editIntent = new Intent((context as UserInfoActivity), typeof(EditTripInfoActivity));
-                                        string[] jobArray = new string[1];
-                                        jobArray[0] = allTrips.Jobs[row.Id].RefId;
-                                        editIntent.PutExtra("garnebex.jobRef", jobArray[0]);
+                                        Intent editIntent = new Intent(context, typeof(EditTripInfoActivity));
+                                        editIntent.PutExtra("garnebex.jobRef", allTrips.Jobs[row.Id].RefId);
                                         editIntent.PutExtra("garnebex.coDriver", allTrips.Jobs[row.Id].CoDriver);
                                         editIntent.PutStringArrayListExtra("garnebex.equipments", equipIDList);
                                         editIntent.PutExtra("garnebex.jobID", allTrips.Jobs[row.Id].JobId);
