@@ -154,10 +154,10 @@ namespace wlandroidui
 
 				#region
 				case (int)ActivityID.GET_DISTANCE:
-						Intent i1 = new Intent("GARNEBEX_DISTANCE");
-						i1.SetPackage(context.PackageName);
-						i1.PutExtra("garnebex.grid_distance", xe.ToString());
-						context.SendBroadcast(i1);
+						Intent distanceIntent = new Intent("GARNEBEX_DISTANCE");
+						distanceIntent.SetPackage(context.PackageName);
+						distanceIntent.PutExtra("garnebex.grid_distance", xe.ToString());
+						context.SendBroadcast(distanceIntent);
 					break;
 				#endregion
 
@@ -252,10 +252,10 @@ namespace wlandroidui
 
 				#region
 				case (int)ActivityID.RSP_TRIPINFO:
-						Intent i600 = new Intent("GARNEBEX_TRIPINFO");
-						i600.SetPackage(context.PackageName);
-						i600.PutExtra("garnebex.tripinfo", xe.ToString());
-						context.SendBroadcast(i600);
+						Intent tripInfoIntent = new Intent("GARNEBEX_TRIPINFO");
+						tripInfoIntent.SetPackage(context.PackageName);
+						tripInfoIntent.PutExtra("garnebex.tripinfo", xe.ToString());
+						context.SendBroadcast(tripInfoIntent);
 					break;
 				#endregion
 

@@ -472,10 +472,10 @@ namespace wlandroidui
 					((GarnebexApplication)Application).SavedSignature = null;
 					((GarnebexApplication)Application).SignatureData = null;
 
-					var intent2 = new Intent ("com.garnebex.logbook.CoreprocessorService");
-					intent2.SetPackage (Common.m_pkgCoreProcessor);
-					intent2.PutExtra ("extra", m_command);
-					StartService (intent2);
+					var dutyIntent = new Intent ("com.garnebex.logbook.CoreprocessorService");
+					dutyIntent.SetPackage (Common.m_pkgCoreProcessor);
+					dutyIntent.PutExtra ("extra", m_command);
+					StartService (dutyIntent);
 
 					Finish ();
 				} else {
@@ -491,9 +491,9 @@ namespace wlandroidui
 			case Resource.Id.action_sig:
 					((GarnebexApplication)Application).SignatureData = m_Inspection[m_Index].Signature.SignatureData;
 
-					var intent4 = new Intent(this, typeof(SignOffActivity));
-					intent4.PutExtra("garnebex.is_signed", true);
-					this.StartActivity(intent4);
+					var signatureIntent = new Intent(this, typeof(SignOffActivity));
+					signatureIntent.PutExtra("garnebex.is_signed", true);
+					this.StartActivity(signatureIntent);
 
 				return true;
 			case Resource.Id.action_save:
@@ -508,18 +508,18 @@ namespace wlandroidui
 
 				((GarnebexApplication)Application).UpdateDVIR (inspectionItem);
 
-                var intent3 = new Intent (this, typeof(SignOffActivity));
+                var signOffIntent = new Intent (this, typeof(SignOffActivity));
 
 				Spinner dailyEquipmentList = FindViewById<Spinner> (Resource.Id.dvir_equiplist);
 				String equipId = ((EquipmentEx)dailyEquipmentList.SelectedItem).Id;
 
-				intent3.PutExtra ("garnebex.equipId", equipId);
+				signOffIntent.PutExtra ("garnebex.equipId", equipId);
 
-                intent3.PutExtra("garnebex.dvir_instime", GetInspectionTimeStamp());
+                signOffIntent.PutExtra("garnebex.dvir_instime", GetInspectionTimeStamp());
 
-				intent3.PutExtra ("garnebex.is_divr", true);
+				signOffIntent.PutExtra ("garnebex.is_divr", true);
 
-				this.StartActivity (intent3);
+				this.StartActivity (signOffIntent);
 
 				return true;
 			default:
@@ -639,10 +639,10 @@ namespace wlandroidui
 						string methodString = "<Event Id=\"600\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\"> <LogDate>{1}</LogDate></Event>";
 						var command = string.Format(methodString, ((GarnebexApplication)((DVIRActivity)context).Application).Channel, ((GarnebexApplication)((DVIRActivity)context).Application).CurrentDate, SecurityElement.Escape(((GarnebexApplication)((DVIRActivity)context).Application).UserID), SecurityElement.Escape(((GarnebexApplication)((DVIRActivity)context).Application).Password));
 
-						var intent2 = new Intent ("com.garnebex.logbook.CoreprocessorService");
-						intent2.SetPackage (Common.m_pkgCoreProcessor);
-						intent2.PutExtra ("extra", command);
-						((DVIRActivity)context).StartService (intent2);
+						var serviceIntent = new Intent ("com.garnebex.logbook.CoreprocessorService");
+						serviceIntent.SetPackage (Common.m_pkgCoreProcessor);
+						serviceIntent.PutExtra ("extra", command);
+						((DVIRActivity)context).StartService (serviceIntent);
 					}
 				}
 			}

@@ -37,8 +37,8 @@ namespace wlandroidui
 			m_equipId = Intent.GetStringExtra (Common.m_keyEquipId);
 			m_insTime = Intent.GetStringExtra (Common.m_keyDVIRInsTime);
 			m_readOnly = Intent.GetBooleanExtra (Common.m_keyDVIRReadOnly, false);
-			TextView categoryText = FindViewById<TextView> (Resource.Id.textTitle); 
-			categoryText.Text = defectDesc; 
+			TextView titleText = FindViewById<TextView> (Resource.Id.textTitle); 
+			titleText.Text = defectDesc; 
 
 			EditText commentText = FindViewById<EditText> (Resource.Id.editDVIRComment);
 			commentText.Text = 	((GarnebexApplication)(this.Application)).GetDVIRComment (m_insTime, m_equipId, m_categoryIndex, m_defectIndex);			

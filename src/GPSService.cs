@@ -17,12 +17,12 @@ namespace wlandroidui
 #region ILocationListener implementation
 		public void OnLocationChanged (Location location)
 		{
-            string intent = "<Event Id=\"400\" Tag=\"1\" Channel=\"{0}\">    <Latitude>{1}</Latitude>    <Longitude>{2}</Longitude>    <Street></Street>    <City></City>    <State></State>    <Date>{3}</Date>  </Event>";
-            string time = string.Format(CultureInfo.InvariantCulture, intent, ((GarnebexApplication)Application).Channel, location.Latitude, location.Longitude, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture));
+            string strEvent = "<Event Id=\"400\" Tag=\"1\" Channel=\"{0}\">    <Latitude>{1}</Latitude>    <Longitude>{2}</Longitude>    <Street></Street>    <City></City>    <State></State>    <Date>{3}</Date>  </Event>";
+            string command = string.Format(CultureInfo.InvariantCulture, strEvent, ((GarnebexApplication)Application).Channel, location.Latitude, location.Longitude, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture));
 
 			Intent serv = new Intent ("com.garnebex.logbook.CoreprocessorService");
 			serv.SetPackage (Common.m_pkgCoreProcessor);
-			serv.PutExtra ("extra", time);
+			serv.PutExtra ("extra", command);
 			StartService (serv);
 		}
 

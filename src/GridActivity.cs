@@ -135,12 +135,12 @@ namespace wlandroidui
             ActionBar.SetDisplayShowHomeEnabled(false);
 
 
-            t1 = new System.Timers.Timer(120000);
-            t1.Elapsed += new ElapsedEventHandler(OnTimeEvent);
-            t1.Enabled = true;
-            t2 = new System.Timers.Timer(30000);
-            t2.Elapsed += new ElapsedEventHandler(OnTimeRefreshConnection);
-            t2.Enabled = true;
+            m_refreshTimer = new System.Timers.Timer(120000);
+            m_refreshTimer.Elapsed += new ElapsedEventHandler(OnTimeEvent);
+            m_refreshTimer.Enabled = true;
+            m_connectionTimer = new System.Timers.Timer(30000);
+            m_connectionTimer.Elapsed += new ElapsedEventHandler(OnTimeRefreshConnection);
+            m_connectionTimer.Enabled = true;
 
             m_ConnectivityManager = (ConnectivityManager)GetSystemService(Context.ConnectivityService);
             
@@ -532,8 +532,8 @@ namespace wlandroidui
                     {
                         m_userID = Intent.GetStringExtra("garnebex.userId");
                         m_password = Intent.GetStringExtra("garnebex.password");
-                        int m_refid = 1;
-                        string clearText = m_userID + "|" + m_refid.ToString() + "|" + m_password;
+                        int refId = 1;
+                        string clearText = m_userID + "|" + refId.ToString() + "|" + m_password;
                         byte [] encodeData = System.Text.Encoding.ASCII.GetBytes(clearText);
                         string encodeText = Convert.ToBase64String(encodeData);
                         string signInURL = "https://www.driverportal.example/Account/LogOnDirect?credential=" + encodeText;
@@ -572,8 +572,8 @@ namespace wlandroidui
                     .SetMessage(warningText)
                     .SetPositiveButton(Android.Resource.String.Ok, (o, e) =>
                         {
-                            t1.Stop();
-                            t2.Stop();
+                            m_refreshTimer.Stop();
+                            m_connectionTimer.Stop();
 
                             ((GarnebexApplication)this.Application).CurrentDate = null;
                             m_locationManager.RemoveUpdates(this);
@@ -610,8 +610,8 @@ namespace wlandroidui
         private string m_locationProvider;
         private LocationManager m_locationManager;
         private ConnectivityManager m_ConnectivityManager;
-        private System.Timers.Timer t1;
-        private System.Timers.Timer t2;
+        private System.Timers.Timer m_refreshTimer;
+        private System.Timers.Timer m_connectionTimer;
 
         private void RefreshConnectionStatus()
         {
@@ -676,16 +676,16 @@ namespace wlandroidui
                 if (intent.Action == "GARNEBEX_GRID_INSPECTIONTOKEN")
                 {
                     String actualListString = intent.GetStringExtra("garnebex.grid_token");
-                    XmlSerializer em = new XmlSerializer(typeof(InspectionTokenEvent));
-                    InspectionTokenEvent iEvent = (InspectionTokenEvent)em.Deserialize(new System.IO.StringReader(actualListString));
-                    if (iEvent.Response == "ACK")
+                    XmlSerializer serializer = new XmlSerializer(typeof(InspectionTokenEvent));
+                    InspectionTokenEvent tokenEvent = (InspectionTokenEvent)serializer.Deserialize(new System.IO.StringReader(actualListString));
+                    if (tokenEvent.Response == "ACK")
                     {
                         TextView TV_Token = ((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Token);
                         TV_Token.SetTextSize(ComplexUnitType.Dip, 60);
-                        TV_Token.Text = iEvent.Token.Value;
+                        TV_Token.Text = tokenEvent.Token.Value;
                         TextView TV_Title = ((GridActivity)context).FindViewById<TextView>(Resource.Id.TextView3);
                         TV_Title.Visibility = ViewStates.Visible;
-                        TV_Title.Text = "Expired on " + iEvent.Token.Expiry;
+                        TV_Title.Text = "Expired on " + tokenEvent.Token.Expiry;
                         TextView TV_SubTitle = ((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_token_inspection);
                         TV_SubTitle.Visibility = ViewStates.Visible;
                     }
@@ -706,8 +706,8 @@ namespace wlandroidui
                 else if (intent.Action == "GARNEBEX_UNSIGNEDDATES")
                 {
                     String actualListString = intent.GetStringExtra("garnebex.unsigneddates");
-                    XmlSerializer em = new XmlSerializer(typeof(UnsignedDatesEvent));
-                    UnsignedDatesEvent unsignedDateEvent = (UnsignedDatesEvent)em.Deserialize(new System.IO.StringReader(actualListString));
+                    XmlSerializer serializer = new XmlSerializer(typeof(UnsignedDatesEvent));
+                    UnsignedDatesEvent unsignedDateEvent = (UnsignedDatesEvent)serializer.Deserialize(new System.IO.StringReader(actualListString));
                     if (((GridActivity)context).fromBtnSignOff)
                     {
                         ((GridActivity)context).isAllSigned = false;
@@ -724,10 +724,10 @@ namespace wlandroidui
                                 .SetMessage("The last state of this day is not Off Duty. Continue to Sign Off?")
                                 .SetPositiveButton(Android.Resource.String.Ok, (o, e) =>
                                     {
-                                        Intent intent1 = new Intent(context, typeof(SignOffActivity));
-                                        intent1.PutExtra("garnebex.date", ((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date).Text);
-                                        intent1.PutExtra("garnebex.is_signed", ((GridActivity)context).isSigned);
-                                        context.StartActivity(intent1);
+                                        Intent signOffIntent = new Intent(context, typeof(SignOffActivity));
+                                        signOffIntent.PutExtra("garnebex.date", ((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_Date).Text);
+                                        signOffIntent.PutExtra("garnebex.is_signed", ((GridActivity)context).isSigned);
+                                        context.StartActivity(signOffIntent);
                                     })
                                 .SetNegativeButton(Android.Resource.String.Cancel, (o, e) =>
                                 {
@@ -755,14 +755,14 @@ namespace wlandroidui
                 else if (intent.Action == "GARNEBEX_GRID_SIGNATURE")
                 {
                     String actualListString = intent.GetStringExtra("garnebex.grid_signature");
-                    XmlSerializer em = new XmlSerializer(typeof(SignatureDataEvent));
-                    SignatureDataEvent signatureDateEvent = (SignatureDataEvent)em.Deserialize(new System.IO.StringReader(actualListString));
-                    if (signatureDateEvent.Response == "ACK")
+                    XmlSerializer serializer = new XmlSerializer(typeof(SignatureDataEvent));
+                    SignatureDataEvent signatureDataEvent = (SignatureDataEvent)serializer.Deserialize(new System.IO.StringReader(actualListString));
+                    if (signatureDataEvent.Response == "ACK")
                     {
-                        ((GridActivity)context).m_signedTimestamp = signatureDateEvent.SignatureData.SigningTime;
-                        ((GridActivity)context).m_signatureData = signatureDateEvent.SignatureData.Value;
+                        ((GridActivity)context).m_signedTimestamp = signatureDataEvent.SignatureData.SigningTime;
+                        ((GridActivity)context).m_signatureData = signatureDataEvent.SignatureData.Value;
 
-                        ((GarnebexApplication)((GridActivity)context).Application).SignatureData = signatureDateEvent.SignatureData.Value;
+                        ((GarnebexApplication)((GridActivity)context).Application).SignatureData = signatureDataEvent.SignatureData.Value;
 
                         String strRequestSignLog =
                         "<Event Id=\"204\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\">" +
@@ -786,15 +786,15 @@ namespace wlandroidui
                     }
                     else
                     {
-                        TextView TV_Title = ((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_SignedTime);
-                        TV_Title.Text = "Errors in this signature";
+                        TextView signedTimeView = ((GridActivity)context).FindViewById<TextView>(Resource.Id.tv_SignedTime);
+                        signedTimeView.Text = "Errors in this signature";
                     }
                 }
                 else if (intent.Action == "GARNEBEX_GRID_AVAILABLEHOURS")
                 {
                     String actualListString = intent.GetStringExtra("garnebex.hoursAvailableEvent");
-                    XmlSerializer em = new XmlSerializer(typeof(HoursAvailableEvent));
-                    HoursAvailableEvent hoursAvailableEvent = (HoursAvailableEvent)em.Deserialize(new System.IO.StringReader(actualListString));
+                    XmlSerializer serializer = new XmlSerializer(typeof(HoursAvailableEvent));
+                    HoursAvailableEvent hoursAvailableEvent = (HoursAvailableEvent)serializer.Deserialize(new System.IO.StringReader(actualListString));
                     if (hoursAvailableEvent.UserId == ((GridActivity)context).m_userID)
                     {
                         ((GarnebexApplication)((GridActivity)context).Application).HoursAvailable = hoursAvailableEvent;
@@ -805,8 +805,8 @@ namespace wlandroidui
                 {
                     ((GridActivity)context).hasEquip = false;
                     String actualListString = intent.GetStringExtra("garnebex.tripinfo");
-                    XmlSerializer em = new XmlSerializer(typeof(TripEvent));
-                    TripEvent tripEvent = (TripEvent)em.Deserialize(new System.IO.StringReader(actualListString));
+                    XmlSerializer serializer = new XmlSerializer(typeof(TripEvent));
+                    TripEvent tripEvent = (TripEvent)serializer.Deserialize(new System.IO.StringReader(actualListString));
                     if (tripEvent.Response == "ACK" && tripEvent.Jobs != null && tripEvent.Jobs.Length > 0)
                     {
                         int jobLength = tripEvent.Jobs.Length;
@@ -820,8 +820,8 @@ namespace wlandroidui
                 else if (intent.Action == "GARNEBEX_GRID_ALLLOG")
                 {
                     String actualListString = intent.GetStringExtra("garnebex.grid_alllogs");
-                    XmlSerializer em = new XmlSerializer(typeof(LogEvent));
-                    LogEvent logEvent=(LogEvent)em.Deserialize(new System.IO.StringReader(actualListString));
+                    XmlSerializer serializer = new XmlSerializer(typeof(LogEvent));
+                    LogEvent logEvent=(LogEvent)serializer.Deserialize(new System.IO.StringReader(actualListString));
 
                     PlotView plotView = ((GridActivity)context).FindViewById<PlotView>(Resource.Id.plotview);
                     if(plotView!=null){
@@ -840,22 +840,22 @@ namespace wlandroidui
                             }
                             ((GridActivity)context).currentState = ((GarnebexApplication)((GridActivity)context).Application).CurrentLog.UserState.Value;
                             ((GridActivity)context).m_odometer = ((GarnebexApplication)((GridActivity)context).Application).CurrentLog.Odometer.Value;
-                            RadioGroup rdiogroup = ((GridActivity)context).FindViewById<RadioGroup>(Resource.Id.dutyType);
+                            RadioGroup radioGroup = ((GridActivity)context).FindViewById<RadioGroup>(Resource.Id.dutyType);
                             if (((GridActivity)context).currentState == "OffDuty")
                             {
-                                rdiogroup.Check(Resource.Id.offDuty);
+                                radioGroup.Check(Resource.Id.offDuty);
                             }
                             else if (((GridActivity)context).currentState == "OnDuty")
                             {
-                                rdiogroup.Check(Resource.Id.onDuty);
+                                radioGroup.Check(Resource.Id.onDuty);
                             }
                             else if (((GridActivity)context).currentState == "Driving")
                             {
-                                rdiogroup.Check(Resource.Id.driving);
+                                radioGroup.Check(Resource.Id.driving);
                             }
                             else if (((GridActivity)context).currentState == "Sleeping")
                             {
-                                rdiogroup.Check(Resource.Id.sleeper);
+                                radioGroup.Check(Resource.Id.sleeper);
                             }
 
                             ((GridActivity)context).isLateStateOffDuty = false;
@@ -996,8 +996,8 @@ namespace wlandroidui
             base.OnPause();
             UnregisterReceiver(m_gridReceiver);
             m_locationManager.RemoveUpdates(this);
-            t1.Stop();
-            t2.Stop();
+            m_refreshTimer.Stop();
+            m_connectionTimer.Stop();
         }
 
         protected override void OnResume()
@@ -1006,8 +1006,8 @@ namespace wlandroidui
             RegisterReceiver(m_gridReceiver, m_intentFilter, ReceiverFlags.NotExported);
             if (!string.IsNullOrEmpty(m_locationProvider))
                 m_locationManager.RequestLocationUpdates(m_locationProvider, 0, 0, this);
-            t1.Start();
-            t2.Start();
+            m_refreshTimer.Start();
+            m_connectionTimer.Start();
             fromBtnSignOff = false;
             TextView switchLogDate = FindViewById<TextView>(Resource.Id.tv_Date);
             switchLogDate.Text = ((GarnebexApplication)this.Application).CurrentDate;

@@ -150,27 +150,27 @@ namespace wlandroidui
 			base.OnResume ();
 			if (!string.IsNullOrEmpty (_locationProvider))
 				_locationManager.RequestLocationUpdates(_locationProvider, 0, 0, this);
-			String dmlQueryLogStatuses = " <Event Id=\"600\" Tag=\"2\" Channel=\"{0}\"  "
+			String queryTripInfo = " <Event Id=\"600\" Tag=\"2\" Channel=\"{0}\"  "
 					+ "UserId=\"{2}\" Password=\"{3}\">  <LogDate>{1}</LogDate></Event>";
 
-			string two = string.Format (dmlQueryLogStatuses, m_channel,
+			string tripInfoCommand = string.Format (queryTripInfo, m_channel,
 				             System.DateTime.Now.ToString ("yyyy/MM/dd"),
 				             System.Security.SecurityElement.Escape (m_userID),
 				             System.Security.SecurityElement.Escape (m_password));
 
 			var intent = new Intent ("com.garnebex.logbook.CoreprocessorService");
 			intent.SetPackage (Common.m_pkgCoreProcessor);
-			intent.PutExtra ("extra", two);
+			intent.PutExtra ("extra", tripInfoCommand);
 			StartService (intent);
 
 			string eventStr = "<Event Id=\"204\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\">" +
 			                  " <LogDate>{1}</LogDate></Event>";
 			string resultStr = string.Format (eventStr, m_channel, System.DateTime.Now.ToString ("yyyy/MM/dd"),
 				System.Security.SecurityElement.Escape (m_userID), System.Security.SecurityElement.Escape (m_password));
-			var intent2 = new Intent ("com.garnebex.logbook.CoreprocessorService");
-			intent2.SetPackage (Common.m_pkgCoreProcessor);
-			intent2.PutExtra ("extra", resultStr);
-			StartService (intent2);
+			var logIntent = new Intent ("com.garnebex.logbook.CoreprocessorService");
+			logIntent.SetPackage (Common.m_pkgCoreProcessor);
+			logIntent.PutExtra ("extra", resultStr);
+			StartService (logIntent);
 		}
 
 		protected override void OnPause ()
@@ -236,15 +236,15 @@ namespace wlandroidui
 				StartActivity (intent);
 				return true;
 			case Resource.Id.editDuty:
-				var intent2 = new Intent (this, typeof(GridActivity));
-				intent2.PutExtra ("garnebex.userId", m_userID);
-				intent2.PutExtra ("garnebex.password", m_password);
-				intent2.PutExtra ("garnebex.channel", m_channel);
-				intent2.PutExtra ("garnebex.userName", m_userName);
-				intent2.PutExtra ("garnebex.branch", m_branch);
-				intent2.PutExtra ("garnebex.homeTerminal", m_homeTerminal);
-				intent2.PutExtra ("garnebex.address", m_address);
-				StartActivity (intent2);
+				var gridIntent = new Intent (this, typeof(GridActivity));
+				gridIntent.PutExtra ("garnebex.userId", m_userID);
+				gridIntent.PutExtra ("garnebex.password", m_password);
+				gridIntent.PutExtra ("garnebex.channel", m_channel);
+				gridIntent.PutExtra ("garnebex.userName", m_userName);
+				gridIntent.PutExtra ("garnebex.branch", m_branch);
+				gridIntent.PutExtra ("garnebex.homeTerminal", m_homeTerminal);
+				gridIntent.PutExtra ("garnebex.address", m_address);
+				StartActivity (gridIntent);
 				return true;
 			}
 			return base.OnOptionsItemSelected (item);
@@ -328,14 +328,14 @@ namespace wlandroidui
 					string allLogBookEventStr = intent
 						.GetStringExtra ("garnebex.grid_alllogs");
 					XmlSerializer serializer = new XmlSerializer (typeof(LogEvent));
-					LogEvent eventStatusChange = (LogEvent)serializer.Deserialize (new StringReader (allLogBookEventStr));
+					LogEvent logEvent = (LogEvent)serializer.Deserialize (new StringReader (allLogBookEventStr));
 
-					if (eventStatusChange.LogEntries == null) return;
-					DateTime dateTime = DateTime.Parse(eventStatusChange.LogEntries [0].Time);
+					if (logEvent.LogEntries == null) return;
+					DateTime dateTime = DateTime.Parse(logEvent.LogEntries [0].Time);
 					if (dateTime.ToShortDateString () != System.DateTime.Today.ToShortDateString ())
 						return;
-					int count = eventStatusChange.LogEntries.Length;
-					((GarnebexApplication)((LogActivity)context).Application).CurrentLog = eventStatusChange.LogEntries [count - 1];
+					int count = logEvent.LogEntries.Length;
+					((GarnebexApplication)((LogActivity)context).Application).CurrentLog = logEvent.LogEntries [count - 1];
 					((LogActivity)context).currentState = ((GarnebexApplication)(((LogActivity)context).Application)).CurrentLog.UserState.Value;
 					((LogActivity)context).m_odometer = ((GarnebexApplication)(((LogActivity)context).Application)).CurrentLog.Odometer.Value;	
 
@@ -353,36 +353,36 @@ namespace wlandroidui
 				} else if (intent.Action == "GARNEBEX_GRID_AVAILABLEHOURS") {
 					string stringExtra = intent
 				.GetStringExtra ("garnebex.hoursAvailableEvent");
-					XmlSerializer serializer2 = new XmlSerializer (typeof(HoursAvailableEvent));
-					HoursAvailableEvent eventStatusChange2 = (HoursAvailableEvent)serializer2
+					XmlSerializer serializer = new XmlSerializer (typeof(HoursAvailableEvent));
+					HoursAvailableEvent hoursAvailableEvent = (HoursAvailableEvent)serializer
 						.Deserialize (new StringReader (stringExtra));
-					if (eventStatusChange2.UserId !=
+					if (hoursAvailableEvent.UserId !=
 						((LogActivity)context).m_userID)
 						return;
 					TextView hoursAvailableTextView = ((LogActivity)context).FindViewById<TextView> (Resource.Id.hoursavailable);
-					hoursAvailableTextView.Text = eventStatusChange2.Summary.Driving.Available;
+					hoursAvailableTextView.Text = hoursAvailableEvent.Summary.Driving.Available;
 
-					((GarnebexApplication)(((LogActivity)context).Application)).HoursAvailable = eventStatusChange2;
+					((GarnebexApplication)(((LogActivity)context).Application)).HoursAvailable = hoursAvailableEvent;
 				} else if (intent.Action == "GARNEBEX_USERINFO_USERINFO") {
 					string format = "{0}";
 					
-					string allLogBookEventStr = intent
+					string userInfoStr = intent
 						.GetStringExtra ("garnebex.userInfo");
 					XmlSerializer serializer = new XmlSerializer (typeof(CurrentUserInfoEvent));
-					CurrentUserInfoEvent eventStatusChange = (CurrentUserInfoEvent)serializer.Deserialize (new StringReader (allLogBookEventStr));
-					((GarnebexApplication)(((LogActivity)context).Application)).UserInfo = eventStatusChange;
-					((LogActivity)context).m_userName = eventStatusChange.Name;
-					((LogActivity)context).m_branch = eventStatusChange.Branch;
-					((LogActivity)context).m_homeTerminal = eventStatusChange.HomeTerminal;
-					((LogActivity)context).m_address = eventStatusChange.Address;
-					((LogActivity)context).Title = string.Format (format, eventStatusChange.Name);
+					CurrentUserInfoEvent userInfo = (CurrentUserInfoEvent)serializer.Deserialize (new StringReader (userInfoStr));
+					((GarnebexApplication)(((LogActivity)context).Application)).UserInfo = userInfo;
+					((LogActivity)context).m_userName = userInfo.Name;
+					((LogActivity)context).m_branch = userInfo.Branch;
+					((LogActivity)context).m_homeTerminal = userInfo.HomeTerminal;
+					((LogActivity)context).m_address = userInfo.Address;
+					((LogActivity)context).Title = string.Format (format, userInfo.Name);
 					((LogActivity)context)._title = ((LogActivity)context)._drawerTitle = ((LogActivity)context).Title;
 				} else if (intent.Action == "GARNEBEX_EDITTRIP_ALLEQUIPMENTS") {
-					string allLogBookEventStr = intent
+					string allEquipmentStr = intent
 						.GetStringExtra ("garnebex.edittrip_allequipments");
 					XmlSerializer serializer = new XmlSerializer (typeof(QueryEquipmentListEvent));
-					QueryEquipmentListEvent eventStatusChange = (QueryEquipmentListEvent)serializer.Deserialize (new StringReader (allLogBookEventStr));
-					((GarnebexApplication)(((LogActivity)context).Application)).AllEquipment = eventStatusChange;
+					QueryEquipmentListEvent allEquipment = (QueryEquipmentListEvent)serializer.Deserialize (new StringReader (allEquipmentStr));
+					((GarnebexApplication)(((LogActivity)context).Application)).AllEquipment = allEquipment;
 
 				}				
 				else if (intent.Action == "GARNEBEX_TRIPINFO") {
@@ -411,9 +411,9 @@ namespace wlandroidui
 						var eqXml = currentJob.EquipmentList.Equipment;
 						string eqDescriptions = "";
 						foreach(var currentEq in eqXml){
-							foreach(var totalEqIndex in ((GarnebexApplication)((LogActivity)context).Application).AllEquipment.Equipment){
-								if(currentEq.Id == totalEqIndex.Id){
-									eqDescriptions += totalEqIndex.Type + ":" + totalEqIndex.Desc + "; ";
+							foreach(var equip in ((GarnebexApplication)((LogActivity)context).Application).AllEquipment.Equipment){
+								if(currentEq.Id == equip.Id){
+									eqDescriptions += equip.Type + ":" + equip.Desc + "; ";
 								}
 							}
 						}

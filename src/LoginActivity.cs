@@ -79,9 +79,9 @@ namespace wlandroidui
 				else if (intent.Action == "GARNEBEX_LOGIN_SAVE_ACCOUNT") {
 					string response  = intent.GetStringExtra("garnebex.loginResponse");
 					var xmlReader = new XmlSerializer (typeof(EventResponse));
-					var response1 = (EventResponse) xmlReader.Deserialize(new StringReader(response));
+					var eventResponse = (EventResponse) xmlReader.Deserialize(new StringReader(response));
 
-					if (response1.Response == "ACK") {
+					if (eventResponse.Response == "ACK") {
 						((LoginActivity)context).m_userId  = ((LoginActivity)context).FindViewById<EditText> (Resource.Id.Login_userId).Text;
 						((LoginActivity)context).m_password  = ((LoginActivity)context).FindViewById<EditText> (Resource.Id.Login_password).Text;
 
@@ -105,8 +105,8 @@ namespace wlandroidui
 						btnLogin.Enabled = true;
 						btnLogin.Text = "Login";
 						string text = "Login failed. Please try later.";
-						if(response1.Value.Length < 100) {
-							text = response1.Value;
+						if(eventResponse.Value.Length < 100) {
+							text = eventResponse.Value;
 						}
 						Toast toast = Toast.MakeText (context, text, ToastLength.Long);
 						toast.SetGravity (GravityFlags.Center, 0, 0);
@@ -120,11 +120,11 @@ namespace wlandroidui
 			Button btnLogin = FindViewById<Button> (Resource.Id.Login_btnLogin);
 			btnLogin.Text = "Waiting for Validation...";
 
-			string intent = "<Event Id=\"200\" Tag=\"2\" Channel=\"{0}\" UserId=\"{1}\" Password=\"{2}\" Driver=\"True\" Timeout=\"60\"/>";
-			intent = string.Format (intent, m_channel, SecurityElement.Escape (FindViewById<EditText> (Resource.Id.Login_userId).Text), SecurityElement.Escape (FindViewById<EditText> (Resource.Id.Login_password).Text));
+			string command = "<Event Id=\"200\" Tag=\"2\" Channel=\"{0}\" UserId=\"{1}\" Password=\"{2}\" Driver=\"True\" Timeout=\"60\"/>";
+			command = string.Format (command, m_channel, SecurityElement.Escape (FindViewById<EditText> (Resource.Id.Login_userId).Text), SecurityElement.Escape (FindViewById<EditText> (Resource.Id.Login_password).Text));
 			var serv = new Intent ("com.garnebex.logbook.CoreprocessorService");
 			serv.SetPackage (Common.m_pkgCoreProcessor);
-			serv.PutExtra ("extra", intent);
+			serv.PutExtra ("extra", command);
 			StartService (serv);
 		}
 

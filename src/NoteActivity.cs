@@ -18,7 +18,7 @@ namespace wlandroidui
 	[Activity (Label = "Note", ScreenOrientation = ScreenOrientation.Portrait)]			
 	public class NoteActivity : Activity
 	{
-		private RemarkNoteReceiver m_gridReceiver = null;
+		private RemarkNoteReceiver m_noteReceiver = null;
 		private	IntentFilter m_intentFilter = null;
 
 		protected override void OnCreate (Bundle bundle)
@@ -48,18 +48,18 @@ namespace wlandroidui
 		{
 			base.OnPause();
 
-			this.UnregisterReceiver (m_gridReceiver);
+			this.UnregisterReceiver (m_noteReceiver);
 		}
 
 		protected override void OnResume ()
 		{
 			base.OnResume();
 
-			m_gridReceiver = new RemarkNoteReceiver ();
+			m_noteReceiver = new RemarkNoteReceiver ();
 			m_intentFilter = new IntentFilter ();
 			m_intentFilter.AddAction(Common.m_actGarnebexGridAllLog); 
 
-			this.RegisterReceiver (m_gridReceiver, m_intentFilter, ReceiverFlags.NotExported); 
+			this.RegisterReceiver (m_noteReceiver, m_intentFilter, ReceiverFlags.NotExported); 
 
 			string strEvent = "<Event Id=\"204\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\"> <LogDate>{1}</LogDate></Event>"; 
 			strEvent = String.Format(strEvent, 
@@ -84,11 +84,11 @@ namespace wlandroidui
 					LogEvent allLogs = (LogEvent)serializer.Deserialize (new StringReader (allLogsStr));
 					if (allLogs.Response == Common.m_strACK)
 					{
-						TableLayout gridTable = ((NoteActivity)context).FindViewById<TableLayout> (Resource.Id.tableNote); 
-						int childCount = gridTable.ChildCount;
+						TableLayout noteTable = ((NoteActivity)context).FindViewById<TableLayout> (Resource.Id.tableNote); 
+						int childCount = noteTable.ChildCount;
 						for (int count = 2; count < childCount; count++)
 						{
-							gridTable.RemoveViewAt(2);
+							noteTable.RemoveViewAt(2);
 						}
 
 						if (allLogs.LogEntries != null && allLogs.LogEntries.Length > 1)
@@ -155,7 +155,7 @@ namespace wlandroidui
 
 								thisRow.Id = idxRow;
 								thisRow.SetBackgroundResource(Resource.Drawable.row_selector);				
-								gridTable.AddView (thisRow, idxRow + 1);
+								noteTable.AddView (thisRow, idxRow + 1);
 							}
 						}
 					}	

@@ -30,11 +30,11 @@ namespace wlandroidui
 			filter.AddAction ("GARNEBEX_UNSIGNEDDATES");
 			RegisterReceiver (m_receiver, filter, ReceiverFlags.NotExported);
 
-			string intent = "<Event Id=\"302\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\"> <Date>{1}</Date></Event>";
-			string time =  string.Format (intent, ((GarnebexApplication)Application).Channel, DateTime.Today.ToString ("yyyy/MM/dd"), SecurityElement.Escape (((GarnebexApplication)Application).UserID), SecurityElement.Escape (((GarnebexApplication)Application).Password));
+			string strEvent = "<Event Id=\"302\" Tag=\"2\" Channel=\"{0}\" UserId=\"{2}\" Password=\"{3}\"> <Date>{1}</Date></Event>";
+			string command =  string.Format (strEvent, ((GarnebexApplication)Application).Channel, DateTime.Today.ToString ("yyyy/MM/dd"), SecurityElement.Escape (((GarnebexApplication)Application).UserID), SecurityElement.Escape (((GarnebexApplication)Application).Password));
 			Intent serv = new Intent ("com.garnebex.logbook.CoreprocessorService");
 			serv.SetPackage (Common.m_pkgCoreProcessor);
-			serv.PutExtra ("extra", time);
+			serv.PutExtra ("extra", command);
 			StartService (serv);
 		}
 
@@ -116,12 +116,12 @@ namespace wlandroidui
 					string dates  = intent.GetStringExtra("garnebex.unsigneddates");
 					var xmlReader = new XmlSerializer (typeof(UnsignedDatesEvent));
 					var unsignedDatesEvent = (UnsignedDatesEvent) xmlReader.Deserialize(new StringReader(dates));
-					string intent3 = " <Event Id=\"212\" Tag=\"2\" Channel=\"{0}\"  UserId=\"{1}\" Password=\"{2}\" NumberOfDays=\"{3}\"/>";
-					string time3 =  string.Format (intent3, ((GarnebexApplication)((RecapActivity)context).Application).Channel, SecurityElement.Escape (((GarnebexApplication)((RecapActivity)context).Application).UserID), SecurityElement.Escape (((GarnebexApplication)((RecapActivity)context).Application).Password), 14);
-					Intent serv3 = new Intent ("com.garnebex.logbook.CoreprocessorService");
-					serv3.SetPackage (Common.m_pkgCoreProcessor);
-					serv3.PutExtra ("extra", time3);
-					context.StartService (serv3);
+					string strRecapEvent = " <Event Id=\"212\" Tag=\"2\" Channel=\"{0}\"  UserId=\"{1}\" Password=\"{2}\" NumberOfDays=\"{3}\"/>";
+					string recapCommand =  string.Format (strRecapEvent, ((GarnebexApplication)((RecapActivity)context).Application).Channel, SecurityElement.Escape (((GarnebexApplication)((RecapActivity)context).Application).UserID), SecurityElement.Escape (((GarnebexApplication)((RecapActivity)context).Application).Password), 14);
+					Intent serv = new Intent ("com.garnebex.logbook.CoreprocessorService");
+					serv.SetPackage (Common.m_pkgCoreProcessor);
+					serv.PutExtra ("extra", recapCommand);
+					context.StartService (serv);
 
 					if(unsignedDatesEvent.Dates != null && unsignedDatesEvent.Dates.Length >= 1) {
 						foreach(var item in unsignedDatesEvent.Dates)

@@ -41,7 +41,7 @@ namespace wlandroidui
 
 			var status = new string[]{"On Duty", "Driving", "Sleeper", "Off Duty"};
 
-			var v1 = new LinearAxis
+			var leftAxis = new LinearAxis
 			{
 				// GRID
 				ExtraGridlines = new[] { 1.0, 2, 3 },
@@ -72,9 +72,9 @@ namespace wlandroidui
 				FontSize = 10
 			};
 
-			model.Axes.Add (v1);
+			model.Axes.Add (leftAxis);
 
-			var v0 = new LinearAxis
+			var bottomAxis = new LinearAxis
 			{
 				// GRIDs
 				MajorGridlineStyle = LineStyle.Solid,
@@ -100,7 +100,7 @@ namespace wlandroidui
 				TextColor = OxyColors.White, 
 			};
 
-			model.Axes.Add (v0);
+			model.Axes.Add (bottomAxis);
 
 			plotView.Model = model;
 

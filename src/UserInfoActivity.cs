@@ -181,12 +181,12 @@ namespace wlandroidui
             string strDate = FindViewById<TextView>(Resource.Id.tv_date).Text;
 
             //1. cycle available
-            string strTripInfo = @"<Event Id=""209"" Tag=""2"" Channel=""{0}"" UserId=""{2}"" Password=""{3}""> <LogDate>{1}</LogDate></Event>";
-            strTripInfo = string.Format(strTripInfo, (Application as GarnebexApplication).Channel, strDate, SecurityElement.Escape((Application as GarnebexApplication).UserID), SecurityElement.Escape((Application as GarnebexApplication).Password));
-            Intent intentTripInfo = new Intent("com.garnebex.logbook.CoreprocessorService");
-            intentTripInfo.SetPackage(Common.m_pkgCoreProcessor);
-            intentTripInfo.PutExtra("extra", strTripInfo);
-            this.StartService(intentTripInfo);
+            string strCycle = @"<Event Id=""209"" Tag=""2"" Channel=""{0}"" UserId=""{2}"" Password=""{3}""> <LogDate>{1}</LogDate></Event>";
+            strCycle = string.Format(strCycle, (Application as GarnebexApplication).Channel, strDate, SecurityElement.Escape((Application as GarnebexApplication).UserID), SecurityElement.Escape((Application as GarnebexApplication).Password));
+            Intent intentCycle = new Intent("com.garnebex.logbook.CoreprocessorService");
+            intentCycle.SetPackage(Common.m_pkgCoreProcessor);
+            intentCycle.PutExtra("extra", strCycle);
+            this.StartService(intentCycle);
 
             //2. odometer
             string strDistance = @"<Event Id=""607"" Tag=""2"" Channel=""{0}"" UserId=""{2}"" Password=""{3}""> <LogDate>{1}</LogDate></Event>";
@@ -197,20 +197,20 @@ namespace wlandroidui
             this.StartService(intentDistance);
 
             //3. odometer 2
-            string strDistance2 = @"<Event Id=""605"" Tag=""2"" Channel=""{0}"" UserId=""{2}"" Password=""{3}""> <LogDate>{1}</LogDate></Event>";
-            strDistance2 = string.Format(strDistance2, (Application as GarnebexApplication).Channel, strDate, SecurityElement.Escape((Application as GarnebexApplication).UserID), SecurityElement.Escape((Application as GarnebexApplication).Password));
-            Intent intentDistance2 = new Intent("com.garnebex.logbook.CoreprocessorService");
-            intentDistance2.SetPackage(Common.m_pkgCoreProcessor);
-            intentDistance2.PutExtra("extra", strDistance2);
-            this.StartService(intentDistance2);
+            string strEstimatedDistance = @"<Event Id=""605"" Tag=""2"" Channel=""{0}"" UserId=""{2}"" Password=""{3}""> <LogDate>{1}</LogDate></Event>";
+            strEstimatedDistance = string.Format(strEstimatedDistance, (Application as GarnebexApplication).Channel, strDate, SecurityElement.Escape((Application as GarnebexApplication).UserID), SecurityElement.Escape((Application as GarnebexApplication).Password));
+            Intent intentEstimatedDistance = new Intent("com.garnebex.logbook.CoreprocessorService");
+            intentEstimatedDistance.SetPackage(Common.m_pkgCoreProcessor);
+            intentEstimatedDistance.PutExtra("extra", strEstimatedDistance);
+            this.StartService(intentEstimatedDistance);
 
             //4. trip info
-            string strODForTrip = @"<Event Id=""611"" Tag=""2"" Channel=""{0}"" UserId=""{2}"" Password=""{3}""> <LogDate>{1}</LogDate></Event>";
-            strODForTrip = string.Format(strODForTrip, (Application as GarnebexApplication).Channel, strDate, SecurityElement.Escape((Application as GarnebexApplication).UserID), SecurityElement.Escape((Application as GarnebexApplication).Password));
-            Intent intentODForTrip = new Intent("com.garnebex.logbook.CoreprocessorService");
-            intentODForTrip.SetPackage(Common.m_pkgCoreProcessor);
-            intentODForTrip.PutExtra("extra", strODForTrip);
-            this.StartService(intentODForTrip);
+            string strTripInfo = @"<Event Id=""611"" Tag=""2"" Channel=""{0}"" UserId=""{2}"" Password=""{3}""> <LogDate>{1}</LogDate></Event>";
+            strTripInfo = string.Format(strTripInfo, (Application as GarnebexApplication).Channel, strDate, SecurityElement.Escape((Application as GarnebexApplication).UserID), SecurityElement.Escape((Application as GarnebexApplication).Password));
+            Intent intentTripInfo = new Intent("com.garnebex.logbook.CoreprocessorService");
+            intentTripInfo.SetPackage(Common.m_pkgCoreProcessor);
+            intentTripInfo.PutExtra("extra", strTripInfo);
+            this.StartService(intentTripInfo);
 
         }
 
@@ -221,8 +221,8 @@ namespace wlandroidui
                 if (intent.Action == "GARNEBEX_USERINFO_CYCLE")
                 {
                     string strCycles = intent.GetStringExtra("garnebex.userinfo_cycles");
-                    XmlSerializer serializer1 = new XmlSerializer(typeof(CyclesAvailableEvent));
-                    CyclesAvailableEvent cycles = (CyclesAvailableEvent)serializer1.Deserialize(new StringReader(strCycles));
+                    XmlSerializer serializer = new XmlSerializer(typeof(CyclesAvailableEvent));
+                    CyclesAvailableEvent cycles = (CyclesAvailableEvent)serializer.Deserialize(new StringReader(strCycles));
 
                     if (cycles.Response == "ACK")
                     {
@@ -234,8 +234,8 @@ namespace wlandroidui
                 else if (intent.Action == "GARNEBEX_USERINFO_USERINFO")
                 {
                     string strCurrentUserInfo = intent.GetStringExtra("garnebex.userInfo");
-                    XmlSerializer serializer1 = new XmlSerializer(typeof(CurrentUserInfoEvent));
-                    CurrentUserInfoEvent userInfo = (CurrentUserInfoEvent)serializer1.Deserialize(new StringReader(strCurrentUserInfo));
+                    XmlSerializer serializer = new XmlSerializer(typeof(CurrentUserInfoEvent));
+                    CurrentUserInfoEvent userInfo = (CurrentUserInfoEvent)serializer.Deserialize(new StringReader(strCurrentUserInfo));
                     if (userInfo.Response == "ACK")
                     {
                         (context.Application as GarnebexApplication).UserInfo = userInfo;
@@ -252,8 +252,8 @@ namespace wlandroidui
                 else if (intent.Action == "GARNEBEX_TRIPINFO")
                 {
                     string strAllTrips = intent.GetStringExtra("garnebex.tripinfo");
-                    XmlSerializer serializer1 = new XmlSerializer(typeof(TripEvent));
-                    TripEvent allTrips = (TripEvent)serializer1.Deserialize(new StringReader(strAllTrips));
+                    XmlSerializer serializer = new XmlSerializer(typeof(TripEvent));
+                    TripEvent allTrips = (TripEvent)serializer.Deserialize(new StringReader(strAllTrips));
                     if (allTrips.Response == "ACK")
                     {
                         string jobRefs = "";
@@ -388,8 +388,8 @@ namespace wlandroidui
                 else if (intent.Action == "GARNEBEX_DISTANCE")
                 {
                     string strDistance = intent.GetStringExtra("garnebex.grid_distance");
-                    XmlSerializer serializer1 = new XmlSerializer(typeof(DistanceEvent));
-                    DistanceEvent distance = (DistanceEvent)serializer1.Deserialize(new StringReader(strDistance));
+                    XmlSerializer serializer = new XmlSerializer(typeof(DistanceEvent));
+                    DistanceEvent distance = (DistanceEvent)serializer.Deserialize(new StringReader(strDistance));
                     if (distance.Response == "ACK")
                     {
 						(context as UserInfoActivity).m_finish = distance.EndOfDayOdometer.Value.ToString();
@@ -403,12 +403,12 @@ namespace wlandroidui
 						tv_touch_person.Text = distance.PersonalUsage.Used.Value.ToString();
 
                         //query - all trip info of today
-                        string strODForTrip = @" <Event Id=""600"" Tag=""2"" Channel=""{0}""  UserId=""{2}"" Password=""{3}"">  <LogDate>{1}</LogDate></Event>";
-                        strODForTrip = string.Format(strODForTrip, (context.Application as GarnebexApplication).Channel, (context.Application as GarnebexApplication).CurrentDate, SecurityElement.Escape((context.Application as GarnebexApplication).UserID), SecurityElement.Escape((context.Application as GarnebexApplication).Password));
-                        Intent intentODForTrip = new Intent("com.garnebex.logbook.CoreprocessorService");
-                        intentODForTrip.SetPackage(Common.m_pkgCoreProcessor);
-                        intentODForTrip.PutExtra("extra", strODForTrip);
-                        context.StartService(intentODForTrip);
+                        string strTripInfo = @" <Event Id=""600"" Tag=""2"" Channel=""{0}""  UserId=""{2}"" Password=""{3}"">  <LogDate>{1}</LogDate></Event>";
+                        strTripInfo = string.Format(strTripInfo, (context.Application as GarnebexApplication).Channel, (context.Application as GarnebexApplication).CurrentDate, SecurityElement.Escape((context.Application as GarnebexApplication).UserID), SecurityElement.Escape((context.Application as GarnebexApplication).Password));
+                        Intent intentTripInfo = new Intent("com.garnebex.logbook.CoreprocessorService");
+                        intentTripInfo.SetPackage(Common.m_pkgCoreProcessor);
+                        intentTripInfo.PutExtra("extra", strTripInfo);
+                        context.StartService(intentTripInfo);
                     }
 
                 }
@@ -416,39 +416,39 @@ namespace wlandroidui
                 else if (intent.Action == "GARNEBEX_EDITTRIP_ALLEQUIPMENTS")
                 {
                     string strAllEquip = intent.GetStringExtra("garnebex.edittrip_allequipments");
-                    XmlSerializer serializer1 = new XmlSerializer(typeof(QueryEquipmentListEvent));
-                    QueryEquipmentListEvent allEquip = (QueryEquipmentListEvent)serializer1.Deserialize(new StringReader(strAllEquip));
+                    XmlSerializer serializer = new XmlSerializer(typeof(QueryEquipmentListEvent));
+                    QueryEquipmentListEvent allEquip = (QueryEquipmentListEvent)serializer.Deserialize(new StringReader(strAllEquip));
                     if (allEquip.Response == "ACK" && allEquip.Equipment != null)
                     {
                         (context.Application as GarnebexApplication).AllEquipment = allEquip;
                         //query all trips for all equipments
                         string strDate = (context as UserInfoActivity).FindViewById<TextView>(Resource.Id.tv_date).Text;
 
-                        string strODForTrip = @" <Event Id=""600"" Tag=""2"" Channel=""{0}""  UserId=""{2}"" Password=""{3}"">  <LogDate>{1}</LogDate></Event>";
-                        strODForTrip = string.Format(strODForTrip, (context.Application as GarnebexApplication).Channel, strDate, SecurityElement.Escape((context.Application as GarnebexApplication).UserID), SecurityElement.Escape((context.Application as GarnebexApplication).Password));
-                        Intent intentODForTrip = new Intent("com.garnebex.logbook.CoreprocessorService");
-                        intentODForTrip.SetPackage(Common.m_pkgCoreProcessor);
-                        intentODForTrip.PutExtra("extra", strODForTrip);
-                        context.StartService(intentODForTrip);
+                        string strTripInfo = @" <Event Id=""600"" Tag=""2"" Channel=""{0}""  UserId=""{2}"" Password=""{3}"">  <LogDate>{1}</LogDate></Event>";
+                        strTripInfo = string.Format(strTripInfo, (context.Application as GarnebexApplication).Channel, strDate, SecurityElement.Escape((context.Application as GarnebexApplication).UserID), SecurityElement.Escape((context.Application as GarnebexApplication).Password));
+                        Intent intentTripInfo = new Intent("com.garnebex.logbook.CoreprocessorService");
+                        intentTripInfo.SetPackage(Common.m_pkgCoreProcessor);
+                        intentTripInfo.PutExtra("extra", strTripInfo);
+                        context.StartService(intentTripInfo);
                     }
                 }
 
                 else if (intent.Action == "GARNEBEX_EQUIPMENTLIST")
                 {
                     string strEquip = intent.GetStringExtra("garnebex.equipmentlist");
-                    XmlSerializer serializer1 = new XmlSerializer(typeof(GetEquipmentEvent));
-                    GetEquipmentEvent equip = (GetEquipmentEvent)serializer1.Deserialize(new StringReader(strEquip));
+                    XmlSerializer serializer = new XmlSerializer(typeof(GetEquipmentEvent));
+                    GetEquipmentEvent equip = (GetEquipmentEvent)serializer.Deserialize(new StringReader(strEquip));
                     if (equip.Response == "ACK")
                     { }
 
                 }
                 else if (intent.Action == "GARNEBEX_CODRIVER")
                 {
-                    string strEquip = intent.GetStringExtra("garnebex.codriver");
+                    string strCoDriver = intent.GetStringExtra("garnebex.codriver");
                 }
                 else if (intent.Action == "GARNEBEX_JOBREFID")
                 {
-                    string strEquip = intent.GetStringExtra("garnebex.jobrefid");
+                    string strJobRefId = intent.GetStringExtra("garnebex.jobrefid");
                 }
             }
 
