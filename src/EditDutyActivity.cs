@@ -75,7 +75,7 @@ namespace wlandroidui
 			}
 
 			if (Intent.GetBooleanExtra ("garnebex.hasGPSLocation", false)) {
-				SendEvent (EventHeader (401) + "<Latitude>" + Intent.GetDoubleExtra ("garnebex.currentLat", 0).ToString (CultureInfo.InvariantCulture) + "</Latitude><Longitude>" + Intent.GetDoubleExtra ("garnebex.currentLong", 0).ToString (CultureInfo.InvariantCulture) + "</Longitude></Event>");
+				SendEvent (EventHeader ((int)ActivityID.RSP_LOCATIONS) + "<Latitude>" + Intent.GetDoubleExtra ("garnebex.currentLat", 0).ToString (CultureInfo.InvariantCulture) + "</Latitude><Longitude>" + Intent.GetDoubleExtra ("garnebex.currentLong", 0).ToString (CultureInfo.InvariantCulture) + "</Longitude></Event>");
 			}
 
 			if (app.AllStopActions == null) {
@@ -154,12 +154,12 @@ namespace wlandroidui
 			string note = SecurityElement.Escape (FindViewById<EditText> (Resource.Id.editDuty_note).Text ?? "");
 
 			if (m_logEntryID != null) {
-				SendEvent (EventHeader (206) + "<Id>" + SecurityElement.Escape (m_logEntryID) + "</Id><Note>" + note + "</Note></Event>");
+				SendEvent (EventHeader ((int)ActivityID.EDITLOG_SETLOGENTRY_EDITLOGENTRY_FROM_DUTYACTIVITY) + "<Id>" + SecurityElement.Escape (m_logEntryID) + "</Id><Note>" + note + "</Note></Event>");
 				return;
 			}
 
 			string odometer = FindViewById<EditText> (Resource.Id.editDuty_odometer).Text;
-			string command = EventHeader (202) +
+			string command = EventHeader ((int)ActivityID.EDITLOG_SETLOGENTRY) +
 				"<UserState>" + m_state + "</UserState>" +
 				"<TimeStamp>" + DateTime.Now.ToString ("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture) + "</TimeStamp>" +
 				"<Odometer>" + ((odometer == null || odometer.Trim () == "") ? 0 : Convert.ToDouble (odometer)).ToString (CultureInfo.InvariantCulture) + "</Odometer>" +

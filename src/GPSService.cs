@@ -55,7 +55,7 @@ namespace wlandroidui
 
 		private void startGPSUpdate(){
 			if (m_locationManager == null) {
-				m_locationManager = (LocationManager)GetSystemService ("location");
+				m_locationManager = (LocationManager)GetSystemService (LocationService);
 				if (m_locationManager.IsProviderEnabled (LocationManager.NetworkProvider)) {
 					m_locationProvider = LocationManager.NetworkProvider;
 				}

@@ -119,7 +119,7 @@ namespace wlandroidui
 			filter.AddAction ("GARNEBEX_EDITTRIP_ALLEQUIPMENTS");
 			this.RegisterReceiver (m_receiver, filter, ReceiverFlags.NotExported);
 
-			var cmd = new CoreProcessCommand (this) { Channel = m_channel, UserID = m_userID, Password = m_password, EventID=207 };
+			var cmd = new CoreProcessCommand (this) { Channel = m_channel, UserID = m_userID, Password = m_password, EventID=CoreProcessorEventID.Task_GetCurrentUserInfo };
 			cmd.Send ();
 
 			{

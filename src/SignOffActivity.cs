@@ -102,7 +102,7 @@ namespace wlandroidui
 			}
 
 			GarnebexApplication app = (GarnebexApplication)Application;
-			string header = String.Format ("<Event Id=\"{0}\" Tag=\"2\" Channel=\"{1}\" UserId=\"{2}\" Password=\"{3}\">", m_isDVIR ? 803 : 301, app.Channel, SecurityElement.Escape (app.UserID), SecurityElement.Escape (app.Password));
+			string header = String.Format ("<Event Id=\"{0}\" Tag=\"2\" Channel=\"{1}\" UserId=\"{2}\" Password=\"{3}\">", m_isDVIR ? (int)ActivityID.EVENT_SUBMITDVIR : (int)ActivityID.REQ_SETSIGNATURE, app.Channel, SecurityElement.Escape (app.UserID), SecurityElement.Escape (app.Password));
 
 			if (m_isDVIR) {
 				string equipId = Intent.GetStringExtra (Common.m_keyEquipId);

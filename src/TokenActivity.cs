@@ -66,7 +66,7 @@ namespace wlandroidui
 			//Send the command GetUnsignedDates to core process
 			string outputText;
 
-			outputText = string.Format(str, m_channel, m_date, SecurityElement.Escape(m_userID), SecurityElement.Escape(m_password), 302, 2);
+			outputText = string.Format(str, m_channel, m_date, SecurityElement.Escape(m_userID), SecurityElement.Escape(m_password), (int)ActivityID.REQ_LOGBOOK_SUBMITTNG_UNSIGNEDDATES, (int)ActivityID.TAG);
 			Intent intent = new Intent("com.garnebex.logbook.CoreprocessorService");
 			intent.SetPackage(Common.m_pkgCoreProcessor);
             intent.PutExtra("extra", outputText);
