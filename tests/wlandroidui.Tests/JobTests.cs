@@ -1,4 +1,4 @@
-// One test for each job of JOBS.md, driven on the device stand-in as the start command joins them.
+// One test for each job the app does, driven on the device stand-in as the start command joins them.
 using System;
 using System.Globalization;
 using System.Linq;
