@@ -160,11 +160,11 @@ namespace wlandroidui
             TextView dateText = FindViewById<TextView>(Resource.Id.tv_Date);
             dateText.Click += (object sender, EventArgs e) =>
             {
-                string temp = "..";
+                string dateStr = "..";
                 try
                 {
-                    temp = dateText.Text.Replace('-', '/');
-                    System.DateTime dt = System.DateTime.ParseExact(temp, "yyyy/MM/dd", null);
+                    dateStr = dateText.Text.Replace('-', '/');
+                    System.DateTime dt = System.DateTime.ParseExact(dateStr, "yyyy/MM/dd", null);
                     DatePickerDialog dpd = new DatePickerDialog(this, new DatePickSetListener(dateText), dt.Year, dt.Month - 1, dt.Day);
                     dpd.DatePicker.SpinnersShown = true;
                     dpd.DatePicker.CalendarViewShown = false;
@@ -185,7 +185,7 @@ namespace wlandroidui
                 }
                 catch (Exception)
                 {
-                    new Android.App.AlertDialog.Builder(this).SetTitle(string.Format("F:{0}; O: {1}", temp, dateText.Text)).Show();
+                    new Android.App.AlertDialog.Builder(this).SetTitle(string.Format("F:{0}; O: {1}", dateStr, dateText.Text)).Show();
                 }
             };
 
