@@ -36,10 +36,18 @@ namespace wlandroidui
 			//Send the command to core process
 			string outputText = string.Format (str, EventID, Channel, SecurityElement.Escape (UserID), SecurityElement.Escape (Password));
 
-			Intent intent = new Intent("com.garnebex.logbook.CoreprocessorService");
+			Send(m_activity, outputText);
+		}
+
+		/// <summary>
+		/// Sends a whole event to the core process.
+		/// </summary>
+		public static void Send(Android.App.Activity activity, string strEvent)
+		{
+			Intent intent = new Intent(Common.m_actCoreProcessorService);
 			intent.SetPackage(Common.m_pkgCoreProcessor);
-			intent.PutExtra("extra", outputText);
-			m_activity.StartService(intent);
+			intent.PutExtra(Common.m_keyCoreprocEvent, strEvent);
+			activity.StartService(intent);
 		}
 
 		#endregion

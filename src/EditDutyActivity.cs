@@ -75,7 +75,7 @@ namespace wlandroidui
 			}
 
 			if (Intent.GetBooleanExtra ("garnebex.hasGPSLocation", false)) {
-				SendEvent (EventHeader ((int)ActivityID.RSP_LOCATIONS) + "<Latitude>" + Intent.GetDoubleExtra ("garnebex.currentLat", 0).ToString (CultureInfo.InvariantCulture) + "</Latitude><Longitude>" + Intent.GetDoubleExtra ("garnebex.currentLong", 0).ToString (CultureInfo.InvariantCulture) + "</Longitude></Event>");
+				CoreProcessCommand.Send (this, EventHeader ((int)ActivityID.RSP_LOCATIONS) + "<Latitude>" + Intent.GetDoubleExtra ("garnebex.currentLat", 0).ToString (CultureInfo.InvariantCulture) + "</Latitude><Longitude>" + Intent.GetDoubleExtra ("garnebex.currentLong", 0).ToString (CultureInfo.InvariantCulture) + "</Longitude></Event>");
 			}
 
 			if (app.AllStopActions == null) {
@@ -107,14 +107,6 @@ namespace wlandroidui
 		{
 			base.OnResume ();
 			this.RegisterReceiver (m_receiver, m_intentFilter, ReceiverFlags.NotExported);
-		}
-
-		void SendEvent (string strEvent)
-		{
-			Intent serviceIntent = new Intent (Common.m_actCoreProcessorService);
-			serviceIntent.SetPackage (Common.m_pkgCoreProcessor);
-			serviceIntent.PutExtra (Common.m_keyCoreprocEvent, strEvent);
-			this.StartService (serviceIntent);
 		}
 
 		void FillStopActions ()
@@ -154,7 +146,7 @@ namespace wlandroidui
 			string note = SecurityElement.Escape (FindViewById<EditText> (Resource.Id.editDuty_note).Text ?? "");
 
 			if (m_logEntryID != null) {
-				SendEvent (EventHeader ((int)ActivityID.EDITLOG_SETLOGENTRY_EDITLOGENTRY_FROM_DUTYACTIVITY) + "<Id>" + SecurityElement.Escape (m_logEntryID) + "</Id><Note>" + note + "</Note></Event>");
+				CoreProcessCommand.Send (this, EventHeader ((int)ActivityID.EDITLOG_SETLOGENTRY_EDITLOGENTRY_FROM_DUTYACTIVITY) + "<Id>" + SecurityElement.Escape (m_logEntryID) + "</Id><Note>" + note + "</Note></Event>");
 				return;
 			}
 
@@ -175,7 +167,7 @@ namespace wlandroidui
 				StartActivity (intent);
 				Finish ();
 			} else {
-				SendEvent (command);
+				CoreProcessCommand.Send (this, command);
 			}
 		}
 

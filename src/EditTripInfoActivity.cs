@@ -77,14 +77,6 @@ namespace wlandroidui
 			this.RegisterReceiver (m_receiver, m_intentFilter, ReceiverFlags.NotExported);
 		}
 
-		void SendEvent (string strEvent)
-		{
-			Intent serviceIntent = new Intent (Common.m_actCoreProcessorService);
-			serviceIntent.SetPackage (Common.m_pkgCoreProcessor);
-			serviceIntent.PutExtra (Common.m_keyCoreprocEvent, strEvent);
-			this.StartService (serviceIntent);
-		}
-
 		void FillEquipments ()
 		{
 			m_allEquipment = ((GarnebexApplication)Application).AllEquipment.Equipment;
@@ -116,7 +108,7 @@ namespace wlandroidui
 					}
 				}
 			}
-			SendEvent (strEvent + "</Event>");
+			CoreProcessCommand.Send (this, strEvent + "</Event>");
 		}
 
 		private class EditTripReceiver : BroadcastReceiver

@@ -123,10 +123,7 @@ namespace wlandroidui
 				Finish ();
 			} else {
 				string strEvent = header + "<Date>" + Intent.GetStringExtra ("garnebex.date") + "</Date><SignatureType>Driver</SignatureType><SignatureData>" + signatureData + "</SignatureData></Event>";
-				Intent serviceIntent = new Intent (Common.m_actCoreProcessorService);
-				serviceIntent.SetPackage (Common.m_pkgCoreProcessor);
-				serviceIntent.PutExtra (Common.m_keyCoreprocEvent, strEvent);
-				StartService (serviceIntent);
+				CoreProcessCommand.Send (this, strEvent);
 			}
 		}
 
